@@ -160,7 +160,7 @@ using System.Drawing;namespace Peldador.TransApplet80.Helper80
             if (!System.IO.File.Exists(s))
                 return "";
             System.IO.FileInfo fi = new System.IO.FileInfo(s);
-            return fi.DirectoryName + "\\";
+            return fi.DirectoryName + System.IO.Path.DirectorySeparatorChar;
         }
         internal  string getFileName(string s)
         {

@@ -7,7 +7,7 @@ namespace Peldador.TransApplet80.VisualDataOutout
 {
     using Peldador.TransApplet80.Helper80;
 
-    public class VisualData_Locating_1st_Last 
+    public class VisualData_Locating_1st_Last : I_VisualData_Locating_1st_Last
     {
         public int[] arrayWeight_1st;
         public int[] arrayWeight_last;

@@ -184,6 +184,7 @@ namespace Peldador.TransApplet80.OutputTracking80
         public Boolean clear()
         {
             path.clear(); name.clear(); weight.clear();
+            wNormalized.clear(); hNormalized.clear();
             left.clear(); top.clear(); w.clear(); h.clear();
             center_x.clear(); center_y.clear();
             area.clear();
