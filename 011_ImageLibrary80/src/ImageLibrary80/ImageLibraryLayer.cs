@@ -205,7 +205,7 @@ namespace Peldador.TransApplet80.ImageLibrary80
 			}
 
 			bool b2 = addSignature(sig);
-			if (b == false)
+			if (b2 == false)
 				return b2;
 			return true;
 		}
