@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Peldador.Util.IO;
 using System.IO; // To get DirectoryInfo
 
 namespace Peldador.TransApplet80.Input80 {
@@ -31,11 +30,11 @@ namespace Peldador.TransApplet80.Input80 {
 	private bool canPrint = false; // By default, print error, but not step information
 
 	
-	private pathNameIDXYWH pni;
+	private pathNameIDXYWHKey pni;
 	
 	public abmInputLayerFileLow(Input80 a1) {
 	   a = a1;
-	   pni = new pathNameIDXYWH();
+	   pni = new pathNameIDXYWHKey();
 	}
 
 	/*****************************************************************
@@ -101,20 +100,20 @@ namespace Peldador.TransApplet80.Input80 {
 		char c0 = cT[0];
 		char c1 = cT[1];
 		char c2 = cT[2];
-		if(c1 == ':' && c2 == '\\') {
+		if((c1 == ':' && c2 == '\\') || c0 == '/') {
 			return sTmp;
 		}
 			   
 		String sCurrentDir = Directory.GetCurrentDirectory();
 		if(c0 == '.' && c1 == '\\') {
-			return sCurrentDir + "\\" + sTmp.Substring(2);
+			return sCurrentDir + Path.DirectorySeparatorChar + sTmp.Substring(2);
 		}
 			   
 		if(c0 == '\\') {
-			return sCurrentDir + "\\" + sTmp.Substring(1);
+			return sCurrentDir + Path.DirectorySeparatorChar + sTmp.Substring(1);
 		}
 			   
-		return sCurrentDir + "\\" + sTmp;
+		return sCurrentDir + Path.DirectorySeparatorChar + sTmp;
 	}
 
 	/*****************************************************************
@@ -807,7 +806,7 @@ namespace Peldador.TransApplet80.Input80 {
 	}
 
 	private void appendText(String s) {
-		a.f.setText(s);
+		a.f.appendText(s);
 	}
 
 	private void setText(String s) {

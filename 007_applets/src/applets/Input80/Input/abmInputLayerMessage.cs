@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Peldador.Image;
 using System.Text; // For class StringBuilder
 
 namespace Peldador.TransApplet80.Input80 {

@@ -1,5 +1,4 @@
 using System;
-using Peldador.Util.IO;
 using System.IO; // To get DirectoryInfo
 
 namespace Peldador.TransApplet80.Input80 {

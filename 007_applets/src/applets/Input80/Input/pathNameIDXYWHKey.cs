@@ -4,7 +4,7 @@ namespace Peldador.TransApplet80.Input80 {
 	/// <summary>
 	/// abmInputLayerPathNameIDXYWHKey handles important data for fast access.
 	/// </summary>
-	internal class abmInputLayerPathNameIDXYWHKey: pathNameIDXYWH1Key {
+	internal class abmInputLayerPathNameIDXYWHKey: pathNameIDXYWHKey {
 		private Input80 a;
 		internal string [] imageAbsolutePath;
 		internal string [] imageID;
@@ -129,10 +129,10 @@ namespace Peldador.TransApplet80.Input80 {
 				   imageID[j]=getID();
 				   imageName[j]=getName();
 				   imagePath[j]=getPath();
-				   imageX[j] = geX();
-				   imageY[j] = getY();
-				   imageW[j] = getW();
-				   imageH[j] = getH();
+				   imageX[j] = geX().ToString();
+				   imageY[j] = getY().ToString();
+				   imageW[j] = getW().ToString();
+				   imageH[j] = getH().ToString();
 				   key0[j]=base.getKey0();
 				   key1[j]=base.getKey1();
 				   key2[j]=base.getKey2();

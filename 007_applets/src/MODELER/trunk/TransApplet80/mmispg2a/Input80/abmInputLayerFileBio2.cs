@@ -6,7 +6,7 @@ namespace Peldador.TransApplet80.Input80
     using System.IO;
 
 	
-	internal class abmInputLayerFileBio2:abmInputLayerFileLowBio2
+	internal class abmInputLayerFileBio2:abmInputLayerFileLow
 	{
 		Input80 input;
         bool canPrint=false;

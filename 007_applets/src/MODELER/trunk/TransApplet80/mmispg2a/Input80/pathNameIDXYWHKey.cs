@@ -54,7 +54,7 @@ namespace Peldador.TransApplet80.Input80
 			int IIndex=0;;
 			int ILength=0;
 			String s="";
-			String tmpLine=line;
+			String tmpLine=line+delimiter; // the last field ends at the end of the line
 			try 
 			{
 				init();
@@ -204,7 +204,7 @@ namespace Peldador.TransApplet80.Input80
 		{
 			if ( fileExist==false) return noFile;
 			FileInfo f= new FileInfo(s);
-			return f.DirectoryName+"\\"; 
+			return f.DirectoryName+Path.DirectorySeparatorChar; 
 		}
 		#endregion
 
