@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using Peldador.TransApplet80.Helper80;
+using Peldador.TransApplet80.NeuralNetInterface80;
 using System.Windows.Forms;
 using System.Diagnostics;
 

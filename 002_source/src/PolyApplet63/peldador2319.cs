@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Peldador.TransApplet80.NeuralNetInterface80;
 
 namespace Peldador.PolyApplet63
 {

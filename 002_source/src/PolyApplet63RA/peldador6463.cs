@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Peldador.TransApplet80.NeuralNetInterface80;
 
 namespace Peldador.PolyApplet63
 {
@@ -146,6 +147,10 @@ namespace Peldador.PolyApplet63
             if (j == 1)
                 return 1;
 
+            j = MyRecognition.OpenOutputFile();
+            if (j == 1)
+                return 1;
+
             if (gd.bm_order.IsEmpty())
             {
                 error("No Training Data\n");
@@ -223,6 +228,7 @@ namespace Peldador.PolyApplet63
                 }
 
                 gd.InstreamR.Close();
+                gd.Outstream.Close();
 
             }
             catch (IOException e)
@@ -357,14 +363,14 @@ namespace Peldador.PolyApplet63
                 return -1;
 
             //find the interest portion
-            for (i = 0; possibility[i] != 'x' && i < gd.N; i++)
+            for (i = 0; i < gd.N && possibility[i] != 'x'; i++)
             {
             }
 
             if (i < gd.N)
             {
                 MyRecognition.start = i;
-                while (possibility[++i] == 'x' && i < gd.N)
+                while (++i < gd.N && possibility[i] == 'x')
                 {
                 }
                 MyRecognition.length = i - MyRecognition.start;
@@ -421,14 +427,14 @@ namespace Peldador.PolyApplet63
                 return -1;
 
             //find the interest portion
-            for (i = 0; possibility[i] != 'x' && i < gd.N; i++)
+            for (i = 0; i < gd.N && possibility[i] != 'x'; i++)
             {
             }
 
             if (i < gd.N)
             {
                 MyRecognition.start = i;
-                while (possibility[++i] == 'x' && i < gd.N)
+                while (++i < gd.N && possibility[i] == 'x')
                 {
                 }
                 MyRecognition.length = i - MyRecognition.start;
@@ -701,6 +707,10 @@ namespace Peldador.PolyApplet63
             if (j == 1)
                 return 1;
 
+            j = MyRecognition.OpenOutputFile();
+            if (j == 1)
+                return 1;
+
             if (gd.bm_order.IsEmpty())
             {
                 error("No Training Data\n");
@@ -761,6 +771,7 @@ namespace Peldador.PolyApplet63
                     }
                 }
                 gd.InstreamR.Close();
+                gd.Outstream.Close();
             }
             catch (IOException e)
             {

@@ -4,18 +4,8 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
 using System;
 using System.Windows.Forms;
 using System.IO;
-using Peldador.PolyApplet80;
-using Peldador.Results_1N80;
-using Peldador.PolyAppletBus80;
 
-
- using Peldador.NeuralNet80;
-using Peldador.NeuralFilter80;
-using Peldador.NNSignatureGenerator80;
-using Peldador.UnsupervisedFilter80;
-using Peldador.BioFilter80;
-
-    internal class NeuralNetParameters
+    public class peldador8429
 	{
 	   public const int EOL = 65000; 
 	   public const int EOL0 = 6;
@@ -53,8 +43,8 @@ using Peldador.BioFilter80;
 	   public int MAXELEMENTS=1000;
 	   public int MAXCLASS = 31;
 	   public int bm_SymStart = -1;
-	   internal IntList bm_order;
-	   internal IntList bm_index;
+	   internal peldador3679Seg bm_order;
+	   internal peldador3679Seg bm_index;
 	   public int maximumPixels = 0;
 	   public int bm_SymEnd = -1;
  
@@ -63,8 +53,8 @@ using Peldador.BioFilter80;
 		public int smallTranSegmentx1;
 		public int smallTranSegmenty1;
 		public int smallTranSegmentXstart;
-		internal IntList[] bm_order1;
-		internal IntList[] bm_index1;
+		internal peldador3679Seg[] bm_order1;
+		internal peldador3679Seg[] bm_index1;
 		public int[] minimumPixels1;
 		public int[] maximumPixels1;
 		public int[] smallTranSegmentx0_1;
@@ -80,12 +70,12 @@ using Peldador.BioFilter80;
 	   internal Stream Outstream;
 
 
-	   public string Trainfilename = Directory.GetCurrentDirectory() + "\\example1a.txt";
-	   public string Retrainfilename = Directory.GetCurrentDirectory() + "\\example1a.txt";
-	   public string recognition1 = Directory.GetCurrentDirectory() + "\\example1b.txt"; 
-	   public string Outputfilename = Directory.GetCurrentDirectory() + "\\example1c.txt";
-	   public string UserDistfilename = Directory.GetCurrentDirectory() + "\\example1.usd";
-	   public string Helpfilename = Directory.GetCurrentDirectory() + "\\example1a.txt"; 
+	   public string Trainfilename = Path.Combine(Directory.GetCurrentDirectory(), "example1a.txt");
+	   public string Retrainfilename = Path.Combine(Directory.GetCurrentDirectory(), "example1a.txt");
+	   public string recognition1 = Path.Combine(Directory.GetCurrentDirectory(), "example1b.txt"); 
+	   public string Outputfilename = Path.Combine(Directory.GetCurrentDirectory(), "example1c.txt");
+	   public string UserDistfilename = Path.Combine(Directory.GetCurrentDirectory(), "example1.usd");
+	   public string Helpfilename = Path.Combine(Directory.GetCurrentDirectory(), "example1a.txt"); 
 	   public int bm_Symx;
 	   public int bm_Symy;
 	   public int bm_SymxScale;
@@ -128,13 +118,13 @@ using Peldador.BioFilter80;
 
 
 
-	    public NeuralNetParameters(RichTextBox display)
+	    public peldador8429(RichTextBox display)
 	    {
 	        this.display = display; 
-	       bm_order = new IntList();
-	       bm_index = new IntList();
-	       bm_order1 = new IntList[MAXCLASS];
-	       bm_index1= new IntList[MAXCLASS];
+	       bm_order = new peldador3679Seg();
+	       bm_index = new peldador3679Seg();
+	       bm_order1 = new peldador3679Seg[MAXCLASS];
+	       bm_index1= new peldador3679Seg[MAXCLASS];
 	       minimumPixels1 = new int[MAXCLASS];
 		   maximumPixels1 = new int[MAXCLASS];
 		   smallTranSegmentx0_1 = new int[MAXCLASS];
@@ -157,8 +147,8 @@ using Peldador.BioFilter80;
 		 smallTranSegmenty1_1[x] = smallTranSegmenty1;
 		 smallTranSegmentXstart_1[x] = smallTranSegmentXstart;
 
-		 bm_order = new IntList();
-		 bm_index = new IntList();	 
+		 bm_order = new peldador3679Seg();
+		 bm_index = new peldador3679Seg();	 
 		}
 
 		public void assign1Pass(int x)
@@ -214,7 +204,7 @@ using Peldador.BioFilter80;
 	  int b = N;
 
 	  bm_order.Reset();
-	  while (bm_order.CurrentItem() != NeuralNetParameters.EOL)
+	  while (bm_order.CurrentItem() != peldador8429.EOL)
 	  {
 	    a = bm_order.CurrentItem();
 	    if (b > a)
@@ -267,7 +257,7 @@ using Peldador.BioFilter80;
 	   int b = 0;
 
 	   bm_order.Reset();
-	   while (bm_order.CurrentItem() != NeuralNetParameters.EOL)
+	   while (bm_order.CurrentItem() != peldador8429.EOL)
 	   {
 	     a = bm_order.CurrentItem();
 	     if (b < a)
@@ -294,7 +284,7 @@ using Peldador.BioFilter80;
 
 
 
-private void appendText(string s)
+internal void appendText(string s)
 {
 display.AppendText(s); 
 }

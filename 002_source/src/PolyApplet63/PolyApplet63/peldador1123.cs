@@ -1,3 +1,4 @@
+using Peldador.TransApplet80.NeuralNetInterface80;
 namespace Peldador.PolyApplet63
 {
     internal class peldador1123

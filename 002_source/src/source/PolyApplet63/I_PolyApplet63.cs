@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Peldador.Coding;
-using Peldador.CloningIO;
 
 namespace Peldador.PolyApplet63
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Peldador.Coding;
-using Peldador.CloningIO;
 
 namespace Peldador.PolyApplet63
 {
@@ -297,7 +295,7 @@ namespace Peldador.PolyApplet63
         public long match(char[] matchArray)
         {
             int i = 0 ;
-            int n = abm.gd.neuralH * abm.gd.neuralW;
+            int n = getN();
             int count = 0;
             for( i = 0 ; i < n ; i ++)
             {
@@ -355,7 +353,7 @@ namespace Peldador.PolyApplet63
         }
         public  bool Recognition_localMinima(int repeat)
         {
-            return abm.recLocalMinima(1579864443,repeat);
+            return abm.recLocalMinima(repeat,1579864443);
         }
         public bool polyClassification()
         {
