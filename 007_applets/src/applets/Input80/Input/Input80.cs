@@ -140,7 +140,6 @@ namespace Peldador.TransApplet80.Input80 {
 			f.appendText("File, " + file + ", has no valid data!\n");
 			return null;
 		}
-		setEntries(files.ToArray());
 		keyList = new abmInputLayerPathNameIDXYWHKey(this);
 		keyList.setAbsoluetPath(lines.ToArray());
 		return files.ToArray();
