@@ -74,7 +74,7 @@ namespace Peldador.PolyApplet63.abm2 {
             fileText = null;
             try {
                 textPoint = 0;
-                fileText = input.ReadToEnd();
+                fileText = input.ReadToEnd() + "\r\n";   // abm2FileRead ends a token at a blank, so the last value needs one after it
             }
             catch(IOException e) {
                 appendText(e.ToString() + "\n");

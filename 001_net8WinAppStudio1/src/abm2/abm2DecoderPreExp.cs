@@ -547,7 +547,7 @@ namespace Peldador.PolyApplet63.abm2
                          bm_Nmax[i] + "  ");
                 }
                 a.abm2OutputText.Append(
-                 bm_Dmax + '\r' + "\n");
+                 bm_Dmax + "\r\n");
             }
             a.abm2OutputText.Append(
                 "Error of each number" + '\r' + "\n");

@@ -174,7 +174,7 @@ namespace Peldador.PolyApplet63.abm2
             if (bm_rung > 0.0)
             {
                 bm_quotient =
-                  (bm_ones - 1) * bm_rung + a.bm_arraymin[0];
+                  bm_ones * bm_rung + a.bm_arraymin[0];
             }
             else
             {
@@ -230,7 +230,7 @@ namespace Peldador.PolyApplet63.abm2
                     if (bm_rung > 0.0)
                     {
                         bm_quotient =
-                          (bm_ones - 1) * bm_rung + a.bm_arraymin[i];
+                          bm_ones * bm_rung + a.bm_arraymin[i];
                     }
                     else
                     {
@@ -389,7 +389,7 @@ namespace Peldador.PolyApplet63.abm2
                          bm_Nmax[i] + "  ");
                 }
                 a.abm2OutputText.Append(
-                 bm_Dmax + '\r' + "\n");
+                 bm_Dmax + "\r\n");
             }
             a.abm2OutputText.Append(
                 "Error of each number" + '\r' + "\n");

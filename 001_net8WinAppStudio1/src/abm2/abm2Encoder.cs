@@ -48,11 +48,15 @@ namespace Peldador.PolyApplet63.abm2
         internal bool predictorEncodeBinaryLinearList_Neural(double[] max, double[] min, int bm_mode)
         {
             bool b = abm2PreL.predictorEncodeBinaryLinearList_Neural(max,min, bm_mode);
+            a.abm2c.init();
+            a.abm2c.predictorAbmLinearFlag = true;
             return b;
         }
 public bool predictorEncodeBinaryExpList_Neural(double[] max, double[] min, int bm_mode)
 {
  bool b = abm2PreE.predictorEncodeBinaryExpList_Neural(max,min, bm_mode);
+ a.abm2c.init();
+ a.abm2c.predictorAbmExpFlag = true;
  return b;
 }
 public string predictorEncodeBinaryLinearString_Neural(double[] recoData, int mode, int trend, int Ncolumn)

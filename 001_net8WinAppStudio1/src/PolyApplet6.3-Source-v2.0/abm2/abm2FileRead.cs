@@ -246,7 +246,7 @@ namespace Peldador.PolyApplet63.abm2
             bm_diff = (a.bm_arraymax[0] - a.bm_arraymin[0] + bm_diff) / predictLevel;
 
             if (bm_diff >0)
-                flag = (bm_ones-1.0)*bm_diff + a.bm_arraymin[0];
+                flag = bm_ones*bm_diff + a.bm_arraymin[0];
             else
                 flag = a.bm_arraymin[0];
 
@@ -311,7 +311,7 @@ namespace Peldador.PolyApplet63.abm2
                 tFlag = (a.bm_arraymax[bm_temp2] - a.bm_arraymin[bm_temp2] + tFlag) / predictLevel;
                 double flag;
                 if (tFlag > 0)
-                    flag = (bm_ones - 1.0) * tFlag + a.bm_arraymin[bm_temp2];
+                    flag = bm_ones * tFlag + a.bm_arraymin[bm_temp2];
                 else
                     flag = a.bm_arraymin[bm_temp2];
 
@@ -646,7 +646,7 @@ namespace Peldador.PolyApplet63.abm2
                 tFlag = (a.bm_arraymax[bm_temp2] - a.bm_arraymin[bm_temp2] + tFlag) / predictLevel;
                 double flag;
                 if (tFlag > 0)
-                    flag = (bm_ones - 1.0) * tFlag + a.bm_arraymin[bm_temp2];
+                    flag = bm_ones * tFlag + a.bm_arraymin[bm_temp2];
                 else
                     flag = a.bm_arraymin[bm_temp2];
 
@@ -698,7 +698,7 @@ namespace Peldador.PolyApplet63.abm2
             double bm_diff = (a.bm_arraymax[temp2] - a.bm_arraymin[temp2])/predictLevel;
             bm_diff = (a.bm_arraymax[temp2] - a.bm_arraymin[temp2] + bm_diff)/predictLevel;
             if (bm_diff >0)
-                flag = (bm_ones-1.0)*bm_diff + a.bm_arraymin[temp2];
+                flag = bm_ones*bm_diff + a.bm_arraymin[temp2];
             else
                 flag = a.bm_arraymin[temp2];
 

@@ -130,8 +130,8 @@ namespace Peldador.PolyApplet63.abm2
 					else
 					{
                         this.a.abmTrainText[0].Append(this.a.getEmptyString());
-						this.a.abmRetrainText.Append(this.a.getEmptyString());
-						this.a.abmUserDistributionText.Append(this.a.getEmptyString());
+						if (i < 1) this.a.abmRetrainText.Append(this.a.getEmptyString());
+						if (j >= M) this.a.abmUserDistributionText.Append(this.a.getEmptyString());
 					}
 				}
                 this.a.abmTrainText[0].Append("" + (char)13 + "\n");

@@ -129,8 +129,8 @@ namespace Peldador.PolyApplet63.abm2
 					else
 					{
                         this.a.abmTrainText[0].Append(this.a.getEmptyStringPoly());
-						this.a.abmRetrainText.Append(this.a.getEmptyStringPoly());
-						this.a.abmUserDistributionText.Append(this.a.getEmptyStringPoly());
+						if (i < 1) this.a.abmRetrainText.Append(this.a.getEmptyStringPoly());
+						if (j >= M) this.a.abmUserDistributionText.Append(this.a.getEmptyStringPoly());
 					}
 				}
                 this.a.abmTrainText[0].Append("" + (char)13 + "\n");

@@ -66,6 +66,11 @@ namespace Peldador.PolyApplet63.abm2
 
 			N = this.decisionMakerAbmTrain.N;
 			lRow = (int)this.decisionMakerAbmTrain.lRow;
+			if (lRow < this.a.Trend)
+			{
+				this.a.appendText("Data file error: fewer rows than Trend = " + this.a.Trend + "!\n");
+				return false;
+			}
 
 			this.a.nRows = lRow;
 			this.a.nColumn = N;

@@ -12,6 +12,9 @@ namespace Peldador.PolyApplet63.abm2
 
 		public Helper80 h80;
 
+		// Called when a file that the neural net reads or writes is renamed
+		internal System.Action netFileNamesSet;
+
 		internal int nRows;
 
 		internal int nColumn;
@@ -99,6 +102,7 @@ namespace Peldador.PolyApplet63.abm2
 			set
 			{
 				abmTrainName = value;
+				if (netFileNamesSet != null) netFileNamesSet();
 			}
 		}
 
@@ -123,6 +127,7 @@ namespace Peldador.PolyApplet63.abm2
 			set
 			{
 				abmRecognitionName = value;
+				if (netFileNamesSet != null) netFileNamesSet();
 			}
 		}
 
@@ -135,6 +140,7 @@ namespace Peldador.PolyApplet63.abm2
 			set
 			{
 				abmOutputName = value;
+				if (netFileNamesSet != null) netFileNamesSet();
 			}
 		}
 
@@ -147,6 +153,7 @@ namespace Peldador.PolyApplet63.abm2
 			set
 			{
 				abmUserDistributionName = value;
+				if (netFileNamesSet != null) netFileNamesSet();
 			}
 		}
 
@@ -238,7 +245,7 @@ namespace Peldador.PolyApplet63.abm2
 		{
 			display = display1;
 			h80 = new Helper80(display1);
-			abm2SoftwareDir = Directory.GetCurrentDirectory() + "\\";
+			abm2SoftwareDir = Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar;
 			abmTrainName = abm2SoftwareDir + "example1a.txt";
 			abmRetrainName = abm2SoftwareDir + "example1b.txt";
 			abmRecognitionName = abm2SoftwareDir + "example1c.txt";

@@ -156,6 +156,11 @@ namespace Peldador.PolyApplet63.abm2
             int temp2;
             int N = decisionMakerAbmTrain.N;
             int Nrow = (int)decisionMakerAbmTrain.lRow;//number of rows
+            if (Nrow < Trend)
+            {
+                a.appendText("Data file error: fewer rows than Trend = " + Trend + "!\n");
+                return false;
+            }
 
             //save option info
 

@@ -36,6 +36,7 @@ namespace Peldador.PolyApplet63.Predictor63
             act1 = new action1(this);
 
             init();
+            y.netFileNamesSet = () => init();
         }
 
         internal bool init()
@@ -43,6 +44,7 @@ namespace Peldador.PolyApplet63.Predictor63
             x.setTrainFile(y.AbmTrainName);
             x.setRecognitionFile(y.AbmRecognitionName);
             x.setOutputFile(y.AbmOutputName);
+            x.abm.gd.UserDistfilename = y.AbmUserDistributionName;
 
             return true;
         }

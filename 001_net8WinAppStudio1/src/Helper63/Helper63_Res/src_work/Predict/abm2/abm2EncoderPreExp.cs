@@ -143,6 +143,11 @@ namespace Peldador.PolyApplet63.abm2
 
             int N = decisionMakerAbmTrain.N;
             int lRow = (int)decisionMakerAbmTrain.lRow;
+            if (lRow < a.Trend + 1)
+            {
+                a.appendText("Data file error: fewer rows than Trend + 1 = " + (a.Trend + 1) + "!\n");
+                return false;
+            }
 
             a.nRows = lRow;
             a.nColumn = N;
