@@ -4,6 +4,7 @@
 set -eo pipefail
 cd "$(dirname "$0")"
 dotnet build tests/Tests.csproj -nologo -v q
+dotnet build example/Example.csproj -nologo -v q
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: *//')
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 log=$(mktemp)
