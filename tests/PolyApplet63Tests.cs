@@ -7,8 +7,9 @@ public class PolyApplet63Tests : System.IDisposable
 {
     readonly string dir = Path.Combine(Path.GetTempPath(), "pa63_" + Path.GetRandomFileName());
     readonly string cwd = Directory.GetCurrentDirectory();
-    readonly RichTextBox rtb = new RichTextBox();
-    readonly PolyApplet63 p;
+    protected readonly RichTextBox rtb = new RichTextBox();
+    // PolyApplet63, or PolyApplet63_SegLocator in the derived class: the same calls
+    protected readonly dynamic p;
 
     // 5 feature neurons and 3 class neurons, one class a vector
     const string Train = "* 5 features + 3 class neurons *\n8\n11000 100\n00110 010\n10101 001\n";
@@ -18,11 +19,13 @@ public class PolyApplet63Tests : System.IDisposable
     {
         Directory.CreateDirectory(dir);
         Directory.SetCurrentDirectory(dir); // the .usd file goes into the working folder
-        p = new PolyApplet63(rtb);
+        p = Make(rtb);
         p.setTrainFile(F("train.txt", Train));
         p.setRecognitionFile(F("rec.txt", Rec));
         p.setOutputFile(Path.Combine(dir, "out.txt"));
     }
+
+    protected virtual object Make(RichTextBox rtb) { return new PolyApplet63(rtb); }
 
     public void Dispose()
     {
@@ -36,7 +39,7 @@ public class PolyApplet63Tests : System.IDisposable
         return Path.Combine(dir, name);
     }
 
-    string Output() { return File.ReadAllText(Path.Combine(dir, "out.txt")); }
+    protected virtual string Output() { return File.ReadAllText(Path.Combine(dir, "out.txt")); }
 
     [Fact]
     public void TestInputChecksBothFiles()
@@ -54,7 +57,7 @@ public class PolyApplet63Tests : System.IDisposable
     public void TrainsFromFilesAndRetrains()
     {
         Assert.True(p.train());
-        Assert.True(p.isTrained());
+        Assert.True(p.getNeuralNetStatus());
         Assert.Equal(3000, p.match("11000100".ToCharArray()));
         Assert.Equal(0, p.match("00001100".ToCharArray()));
         p.setTrainFile(F("more.txt", "* one more *\n8\n00001 100\n"));
@@ -132,16 +135,20 @@ public class PolyApplet63Tests : System.IDisposable
         Assert.Equal("*\n*\n3 3\n\r\n100\n010\n001\n", File.ReadAllText(Path.Combine(dir, "example1.usd")));
 
         Assert.True(p.distribution());
-        Assert.Contains("00111xxx\r\nUser Defined Output Neural patterns:\r\n010\t2000\r\nEnd Of The Distribution\r\n00111010\t2000\t1", Output());
+        // the row, the user patterns with their weights between two lines, the filled row
+        Assert.Matches("00111xxx\r\n[^\r]+\r\n010\t2000\r\n[^\r]+\r\n00111010\t2000\t1", Output());
 
-        Assert.True(p.distribution_train());
-        Assert.True(p.distribution_recognition());
-        Assert.Contains("100\t3000\r\nEnd Of The Distribution", Output());
+        if (p is PolyApplet63) // the split form is PolyApplet63's only
+        {
+            Assert.True(p.distribution_train());
+            Assert.True(p.distribution_recognition());
+            Assert.Contains("100\t3000\r\nEnd Of The Distribution", Output());
+        }
 
         Assert.True(p.polyClassification());
         Assert.Contains("11000100\t30000\t1", Output());
         Assert.True(p.polyDistribution());
-        Assert.Contains("End Of The Distribution", Output());
+        Assert.Matches("\r\n010\t20000\r\n[^\r]+\r\n00111010\t20000\t1", Output());
         Assert.True(p.polyClassification1N1C());
         Assert.True(p.polyDistribution1N1C());
         Assert.Contains("00111010", Output());

@@ -5,7 +5,7 @@ namespace Peldador.PolyApplet63
 	using System.Windows.Forms;
 	using System.IO;
 	using System.Runtime.CompilerServices;
-	using Helper80;
+	using Peldador.TransApplet80.NeuralNetInterface80;
 
 	public class peldador6349Seg
 	{

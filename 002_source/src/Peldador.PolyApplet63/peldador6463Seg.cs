@@ -1,4 +1,5 @@
 using System;
+using Peldador.TransApplet80.NeuralNetInterface80;
 using System.IO;
 namespace Peldador.PolyApplet63
 {
@@ -109,6 +110,11 @@ namespace Peldador.PolyApplet63
 			{
 				return 1;
 			}
+			status = this.MyRecognition.OpenOutputFile();
+			if (status == 1)
+			{
+				return 1;
+			}
 			if (this.gd.bm_order.IsEmpty())
 			{
 				this.error("No Training Data\n");
@@ -154,6 +160,7 @@ namespace Peldador.PolyApplet63
 					}
 				}
 				this.gd.InstreamR.Close();
+				this.gd.Outstream.Close();
 			}
 			catch (IOException ex2)
 			{
@@ -524,6 +531,11 @@ namespace Peldador.PolyApplet63
 			{
 				return 1;
 			}
+			status = this.MyRecognition.OpenOutputFile();
+			if (status == 1)
+			{
+				return 1;
+			}
 			if (this.gd.bm_order.IsEmpty())
 			{
 				this.error("No Training Data\n");
@@ -564,6 +576,7 @@ namespace Peldador.PolyApplet63
 					}
 				}
 				this.gd.InstreamR.Close();
+				this.gd.Outstream.Close();
 			}
 			catch (IOException ex2)
 			{

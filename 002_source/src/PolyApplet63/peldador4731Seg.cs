@@ -1,4 +1,5 @@
 using System;
+using Peldador.TransApplet80.NeuralNetInterface80;
 using System.IO;
 using System.Windows.Forms;
 
@@ -113,6 +114,14 @@ namespace Peldador.PolyApplet63
 
 		public void InstallVector(int sum, char[] position)
 		{
+			InstallVector(sum, position, 0);
+		}
+
+		// gd.bm_aux gets the place of the vector, read back by peldador1123Seg:
+		// x start, y start, x length and y length of its active neurons (in the
+		// symmetry block when one is set, else on the neuralW grid), and the angle
+		public void InstallVector(int sum, char[] position, int angle)
+		{
 			for (int i = 0; i < gd.N; ++i)
 				if (position[i] >= '1')
 					{
@@ -120,6 +129,23 @@ namespace Peldador.PolyApplet63
 					gd.bm_index.InsertAfter(position[i] - '0');
 					}
 			gd.bm_order.InsertAfter(sum);
+
+			bool block = gd.bm_SymxDim > 0;
+			int start = block ? gd.bm_SymStart : 0, end = block ? gd.bm_SymEnd : gd.N - 1;
+			int w = block ? gd.bm_SymxDim : gd.neuralW;
+			int x0 = int.MaxValue, y0 = int.MaxValue, x1 = -1, y1 = -1;
+			for (int i = start; i <= end; i++)
+				if (position[i] >= '1')
+					{
+					x0 = Math.Min(x0, (i - start) % w); x1 = Math.Max(x1, (i - start) % w);
+					y0 = Math.Min(y0, (i - start) / w); y1 = Math.Max(y1, (i - start) / w);
+					}
+			if (x1 < 0) x0 = y0 = 0;
+			gd.bm_aux.InsertAfter(x0);
+			gd.bm_aux.InsertAfter(y0);
+			gd.bm_aux.InsertAfter(x1 - x0 + 1);
+			gd.bm_aux.InsertAfter(y1 - y0 + 1);
+			gd.bm_aux.InsertAfter(angle);
 		}
 
 		public void CloseTrainFile()

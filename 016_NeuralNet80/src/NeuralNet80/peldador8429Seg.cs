@@ -9,7 +9,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
     /// subsystem 1 for PolyNeural Network. This module contains all the training, exmination, cross validation and testing
     /// predictions.
     /// </summary>
-    internal class peldador8429Seg
+    public class peldador8429Seg
     {
         /// <summary>
         /// To signal the end of an event.
@@ -478,7 +478,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
         /// Append message to displayer.
         /// </summary>
         /// <param name="s"></param>
-        private void appendText(string s)
+        internal void appendText(string s)
         {
             display.AppendText(s);
         }

@@ -1,4 +1,5 @@
 using System;
+using Peldador.TransApplet80.NeuralNetInterface80;
 using System.IO;
 
 namespace Peldador.PolyApplet63
@@ -2238,7 +2239,7 @@ namespace Peldador.PolyApplet63
         {
             try
             {
-                gd.Outstream = File.OpenWrite(gd.Outputfilename);
+                gd.Outstream = File.Create(gd.Outputfilename);
             }
             catch (IOException)
             {

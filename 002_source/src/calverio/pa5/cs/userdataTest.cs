@@ -1,4 +1,4 @@
-using Helper;
+using Peldador.TransApplet80.NeuralNetInterface80;
 using System;
 using System.IO;
 

@@ -287,7 +287,7 @@ namespace Peldador.PolyApplet63
         public bool train(char[] trainArray)
         {
             int i = 0;
-            int size = abm.gd.neuralH * abm.gd.neuralW;
+            int size = abm.gd.N;
             int sum = 0;
 
             for (i = 0; i < size; ++i)
@@ -296,7 +296,7 @@ namespace Peldador.PolyApplet63
                     sum++;
             }
 
-            return abm.train33(127694311, trainArray, sum);
+            return abm.train33(1276494311, trainArray, sum);
         }
 
         public bool train()
@@ -307,7 +307,7 @@ namespace Peldador.PolyApplet63
         public bool retrain(char[] reTrainArray)
         {
             int i = 0;
-            int size = abm.gd.neuralH * abm.gd.neuralW;
+            int size = abm.gd.N;
             int sum = 0;
 
             for (i = 0; i < size; ++i)
@@ -327,7 +327,7 @@ namespace Peldador.PolyApplet63
         public long match(char[] matchArray)
         {
             int i = 0;
-            int size = abm.gd.neuralH * abm.gd.neuralW;
+            int size = abm.gd.N;
             int sum = 0;
 
             for (i = 0; i < size; ++i)
@@ -397,7 +397,7 @@ namespace Peldador.PolyApplet63
 
         public bool Recognition_localMinima(int repeat)
         {
-            return abm.recLocalMinima(1579864443, repeat);
+            return abm.recLocalMinima(repeat, 1579864443);
         }
 
 

@@ -1,4 +1,5 @@
 using System;
+using Peldador.TransApplet80.NeuralNetInterface80;
 
 namespace Peldador.PolyApplet63
 {
@@ -143,6 +144,7 @@ namespace Peldador.PolyApplet63
             // Set index for order list to beginning of train array
             gd.bm_order.Reset();
             gd.bm_index.Reset();
+            gd.bm_aux.Reset();
 
             // set bm_order list's index to the end of train array
             i = 0;
@@ -150,10 +152,12 @@ namespace Peldador.PolyApplet63
             {
                 gd.bm_order.Advance();
                 gd.bm_index.AdvanceN(i * 2);
+                gd.bm_aux.AdvanceN(5);
             }
             // move index to before the array delimiter
             gd.bm_order.backN(1);
             gd.bm_index.backN(1);
+            gd.bm_aux.backN(1);
 
             // Initial seek to skip comments and retrain file neuron size
             trn.SkipComment();
@@ -213,6 +217,7 @@ namespace Peldador.PolyApplet63
         {
             trn.Clear();
 
+            trn.InstallVector(sum, position);
             SymmetryTrain(iSym, sum, position);
 
             gd.bm_order.InsertAfter(65000);
@@ -226,6 +231,7 @@ namespace Peldador.PolyApplet63
             // array
             gd.bm_order.Reset();
             gd.bm_index.Reset();
+            gd.bm_aux.Reset();
 
             // set bm_order list's index to the end of train array
             int i;
@@ -233,10 +239,12 @@ namespace Peldador.PolyApplet63
             {
                 gd.bm_order.Advance();
                 gd.bm_index.AdvanceN(i * 2);
+                gd.bm_aux.AdvanceN(5);
             }
             // move index to before the array delimiter
             gd.bm_order.backN(1);
             gd.bm_index.backN(1);
+            gd.bm_aux.backN(1);
 
             trn.InstallVector(sum, position);
             SymmetryTrain(iSym, sum, position);
