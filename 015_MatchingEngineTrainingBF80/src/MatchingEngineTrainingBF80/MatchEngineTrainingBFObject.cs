@@ -37,12 +37,12 @@ internal int getMatchFileN(String MatchFoldername1){
    matchFileN = 0;
    if(!System.IO.Directory.Exists(MatchFoldername1)) {data.msg.appendText(MatchFoldername1+" does not exist!\n"); return matchFileN;}
    for(int k=0; k<TList.Length;k++){
-   	String fileTName = MatchFoldername1+TList[k];
-   	String fileMName = MatchFoldername1+MatchList[k];
+   	String fileTName = System.IO.Path.Combine(MatchFoldername1, TList[k]);
+   	String fileMName = System.IO.Path.Combine(MatchFoldername1, MatchList[k]);
    	bool fT = System.IO.File.Exists(fileTName);
    	bool fM = System.IO.File.Exists(fileMName);
    	if(data.canPrint) data.msg.appendText(fileTName+", "+fileMName+" "+fT+" "+fM+"\n");
-   	if(fT&&fM !=false) matchFileN=k;
+   	if(fT&&fM !=false) matchFileN=k+1;
    	else return matchFileN;
    }
    return matchFileN;
@@ -114,9 +114,9 @@ internal class MatchEngineTrainingBFObject : MatchEngineTrainingBFObjectLow{
 	    int matchFileN = getMatchFileN(folderName);
 	    if(matchFileN ==0) return false;
 	    bool b;
-		for(int k=0; k<=matchFileN;k++){
-		 	String sigFileName = folderName+TList[k];
-		 	String matchFileName = folderName+MatchList[k];
+		for(int k=0; k<matchFileN;k++){
+		 	String sigFileName = System.IO.Path.Combine(folderName, TList[k]);
+		 	String matchFileName = System.IO.Path.Combine(folderName, MatchList[k]);
 			b = step1.getData(sigFileName, matchFileName); if(!b)return false;
 
 		  	if(data.canPrint){

@@ -15,8 +15,8 @@ using System.IO;
 internal class QuickLoadBF{
 
 	MatchingEngineBFTraingLayer p;
-	internal string dataDir = Application.StartupPath+"\\data\\";
-	internal  string filename = Application.StartupPath+"\\data\\p5.txt";
+	internal string dataDir = Path.Combine(Application.StartupPath, "data");
+	internal  string filename = Path.Combine(Application.StartupPath, "data", "p5.txt");
 	bool readable = false;
 
 	public QuickLoadBF(MatchingEngineBFTraingLayer p1){

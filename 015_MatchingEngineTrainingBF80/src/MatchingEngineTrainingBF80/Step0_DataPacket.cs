@@ -4,7 +4,6 @@ using System.Windows.Forms; using System.Text;
 
 
 using Peldador.TransApplet80.ImageSignature80;
-using Peldador.TransApplet80.MatchingEngineTraining80;
 using Peldador.TransApplet80.Helper80;
 using Peldador.TransApplet80.MatchingFile;
 using Peldador.TransApplet80.SignatureFile;
@@ -17,7 +16,6 @@ using System.Windows.Forms; using System.Text;
 
 
 using Peldador.TransApplet80.ImageSignature80;
-using Peldador.TransApplet80.MatchingEngineTraining80;
 using Peldador.TransApplet80.Helper80;
 using Peldador.TransApplet80.MatchingFile;
 using Peldador.TransApplet80.SignatureFile;
@@ -34,8 +32,8 @@ internal class Step0_DataPacket {
 //MatchingDataStructure
 	internal ImageSignature80 x;
 	internal ImageSignatureList y;
-	internal DataStructureNFMatchPair x1;
-	internal DataStructureNFMatchPairArray y1;
+	internal abmBioLayerBioMatchRecord x1;
+	internal abmBioLayerBioMatchRecordArray y1;
 
 	internal long N;
 	internal long N1;

@@ -22,7 +22,7 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
             a = a1;
             trainingObject = new MatchEngineTrainingBFObject(this);
             quickLoad = new QuickLoadBF(this);
-            quickLoad.filename = newDataFolder + "p5.txt";
+            quickLoad.filename = System.IO.Path.Combine(newDataFolder, "p5.txt");
             quickLoad.loadDataStructure();
             trained = true;
         }
@@ -108,6 +108,7 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
                     {
                         trainData_Scaled.relativeRadius[i] = trainData.relativeRadius[i] ;
                     }
+                    trainData_Scaled.type[i] = trainData.type[i];
                 }
                 if (canPrint)
                     appendText("\n");

@@ -7,6 +7,7 @@ using Peldador.TransApplet80.ImageSignature80;
 using Peldador.TransApplet80.ImageSignaturList80;
 namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
 {
+    using ImageSignature80 = Peldador.TransApplet80.ImageSignature80.ImageSignature80;
     class abmBioLayerBioGetSliddingWindow
     {
         private MatchingEngineBFTraingLayer p;
@@ -14,15 +15,15 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
         private abmBioLayerBioMatchList abmml;
         private abmBioLayerBioTemplateTest abmtt;
         private ImageSignature80 x;
-        private ImageSignatureList y;
+        internal ImageSignatureList y;
         private abmBioLayerBioMatchRecord x1;
-        private abmBioLayerBioMatchRecordArray y1;
+        internal abmBioLayerBioMatchRecordArray y1;
         public long N, N1;
-        int M;
-        private string[] tempList;
-        int[] bound_type;
-        int[] bound;
-        int[] bound_percent;
+        internal int M;
+        internal string[] tempList;
+        internal int[] bound_type;
+        internal int[] bound;
+        internal int[] bound_percent;
         int[] maxBoundPosition;
         int[] maxBound_percentPosition;
         int currentPosition;
@@ -343,33 +344,33 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
 
         void updateBound()
         {
-            p.abmbilsw.M = M;
-            p.abmbilsw.radius = bound;
-            p.abmbilsw.relativeRadius = bound_percent;
-            p.abmbilsw.type = bound_type;
+            p.trainData.M = M;
+            p.trainData.radius = bound;
+            p.trainData.relativeRadius = bound_percent;
+            p.trainData.type = bound_type;
         }
 
-        void printBound(int B)
+        internal void printBound(int B)
         {
             StringBuilder sb = new StringBuilder();
 
-            p.abmbilsw.M = M;
-            p.abmbilsw.radius = bound;
-            p.abmbilsw.relativeRadius = bound_percent;
-            p.abmbilsw.type = bound_type;
+            p.trainData.M = M;
+            p.trainData.radius = bound;
+            p.trainData.relativeRadius = bound_percent;
+            p.trainData.type = bound_type;
             int j1;
             int m = Math.Min(M, B);
             int offset = 0;
 
             for (j1 = offset; j1 < m; j1++)
             {
-                sb = sb.Append("\t" + p.abmbilsw.radius[j1]);
+                sb = sb.Append("\t" + p.trainData.radius[j1]);
             }
             sb = sb.Append("\n");
 
             for (j1 = offset; j1 < m; j1++)
             {
-                sb = sb.Append("\t" + p.abmbilsw.relativeRadius[j1]);
+                sb = sb.Append("\t" + p.trainData.relativeRadius[j1]);
             }
             sb = sb.Append("\n");
 
@@ -380,7 +381,7 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
             sb = null;
         }
 
-        bool compareRecord(ImageSignature80 c1, ImageSignature80 c2)
+        internal virtual bool compareRecord(ImageSignature80 c1, ImageSignature80 c2)
         {
             int c1Attribute;
             int c2Attribute;

@@ -163,7 +163,7 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
             }
             appendText("\n");
         }
-        void printArray()
+        internal void printArray()
         {
             for (int i = 0; i < N; i++)
             {

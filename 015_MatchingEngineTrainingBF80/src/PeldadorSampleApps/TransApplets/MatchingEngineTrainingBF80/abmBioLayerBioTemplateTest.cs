@@ -6,9 +6,11 @@ using System.IO;
 using Peldador.TransApplet80.Helper80;
 using Peldador.TransApplet80.ImageSignature80;
 using Peldador.TransApplet80.ImageSignaturList80;
+using Peldador.PolyApplet63.abm2;
 
 namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
 {
+    using ImageSignature80 = Peldador.TransApplet80.ImageSignature80.ImageSignature80;
     class abmBioLayerBioTemplateTest
     {
         MessageWindow msg;
@@ -32,7 +34,7 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
             this.msg = msg1;
             sFileName = "aout.txt";
             abmf = new abmFile(msg1);
-            abmbilFile = new abmBioLayerBioFile(msg1);
+            abmbilFile = new abmBioLayerBioFile(msg1.display3);
         }
 
         public bool setup()
@@ -193,7 +195,7 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
             return ret;
         }
 
-        void printArray()
+        internal void printArray()
         {
             int i = 0;
             y.Reset();
