@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Peldador.TransApplet80.DataStructureNF;
 using Peldador.TransApplet80.ImageLibrary80;
 using Peldador.TransApplet80.ImageSignature80;
 using Peldador.TransApplet80.Results_1N80;
@@ -7,7 +6,6 @@ using Peldador.TransApplet80.Helper80;
 using Peldador.TransApplet80.ImageSignaturList80;
 using Peldador.TransApplet80.MatchingEngineTraining80;
 using Peldador.TransApplet80.MatchingEngineTrainingBF80;
-using Peldador.TransApplet80.SignatureGenerator80;
 
 
 namespace Peldador.TransApplet80.MatchingEngineSorted80

@@ -1,7 +1,6 @@
 using System.Drawing;
 using Peldador.TransApplet80.ImageLibrary80 ;
 using Peldador.TransApplet80.ImageSignature80 ;
-using Peldador.TransApplet80.SignatureGenerator80 ;
 using Peldador.TransApplet80.SortinEngine80 ;
 
 

@@ -1,6 +1,5 @@
 using System ;
 using System.Text;
-using Peldador.TransApplet80.SignatureGenerator80 ;
 using Peldador.TransApplet80.ImageLibrary80 ;
 using Peldador.TransApplet80.ImageSignature80 ;
 using Peldador.TransApplet80.Results_1N80 ;

@@ -8,9 +8,11 @@ using Peldador.TransApplet80.MatchingEngineTraining80;
 using Peldador.TransApplet80.MatchingEngineTrainingBF80;
 using Peldador.TransApplet80.Helper80;
 using Peldador.TransApplet80.SortinEngine80;
+using Peldador.PolyApplet63.abm2;
 
 namespace Peldador.TransApplet80.MatchingEngineSorted80
 {
+	using ImageSignature80 = Peldador.TransApplet80.ImageSignature80.ImageSignature80;
 	public class MatchingEngineSortedLayer : MatchingEngineSortedLow
 	{
 		internal abmBioLayerNeuralScore abmbilnsc;
@@ -22,7 +24,7 @@ namespace Peldador.TransApplet80.MatchingEngineSorted80
 		public MatchingEngineSortedLayer(MatchingEngine abmbln1):base(abmbln1)
 		{
 			meo = new MatchingEngineSortedObject(abmbln1);
-			abmbilFile = new abmBioLayerBioFile(abmbln.msg);
+			abmbilFile = new abmBioLayerBioFile(abmbln.msg.display3);
 			abmbilnsc = new abmBioLayerNeuralScore(this);
 			bSearchtable = new BinarySearchtable();
 		}
@@ -351,7 +353,7 @@ namespace Peldador.TransApplet80.MatchingEngineSorted80
 				return false;
 			}
 
-			return true;
+			return bb;
 		}
 		public Results_1N match_1To1(ImageSignature80 sig, ImageSignature80 sig1)
 		{

@@ -4,6 +4,7 @@ using Peldador.TransApplet80.MatchingEngineTraining80;
 
 namespace Peldador.TransApplet80.MatchingEngineSorted80
 {
+	using ImageSignature80 = Peldador.TransApplet80.ImageSignature80.ImageSignature80;
 	internal class abmBioLayerNeuralScore
 	{
 		private MatchingEngineSortedLayer abmbiln;

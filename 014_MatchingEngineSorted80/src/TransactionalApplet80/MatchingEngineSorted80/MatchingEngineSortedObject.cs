@@ -573,12 +573,12 @@ namespace Peldador.TransApplet80.MatchingEngineSorted80
         {
             bool flag = abmf.outputClose();
 
-            abmf1.print("</html>");
             abmf1.print("</body>");
+            abmf1.print("</html>");
             bool flag1 = abmf1.outputClose();
 
-            abmf2.print("</html>");
             abmf2.print("</body>");
+            abmf2.print("</html>");
             bool flag2 = abmf2.outputClose();
 
             return flag && flag1 && flag2;
@@ -588,8 +588,8 @@ namespace Peldador.TransApplet80.MatchingEngineSorted80
         {
             if (abmbiln.getNeuralOutputType() == 1)
             {
-                abmf.print("</html>");
                 abmf.print("</body>");
+                abmf.print("</html>");
             }
             return abmf.outputClose();
         }

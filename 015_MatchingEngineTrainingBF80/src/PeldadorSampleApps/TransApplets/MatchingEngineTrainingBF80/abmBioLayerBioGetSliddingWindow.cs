@@ -148,7 +148,7 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
                 bound[j1] = bound_percent[j1] = 0;
             }
         }
-        bool match(string currentName, string nextName)
+        internal static bool match(string currentName, string nextName)
         {
             string k, p11;
             int j1 = currentName.LastIndexOf('.');
