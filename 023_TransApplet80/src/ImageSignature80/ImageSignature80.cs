@@ -55,6 +55,8 @@ namespace Peldador.TransApplet80.ImageSignature80
         public int getSignatureAttributes(int i) { return attributes[i]; }
         public int getNumberOfAttributes() { return attributes.Length; }
         public int getStatus() { return status; }
+        /// <summary>an error code below 0, set by the signature filter</summary>
+        internal void setStatus(int s) { status = s; }
 
         public string getID() { return ID; }
         public void setID(string s) { ID = s; }

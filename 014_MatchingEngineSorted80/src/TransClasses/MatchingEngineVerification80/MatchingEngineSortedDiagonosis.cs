@@ -7,6 +7,7 @@ using Peldador.TransApplet80.SignatureGenerator80;
 
 namespace Peldador.TransApplet80.MatchingEngineSorted80
 {
+	using ImageSignature80 = Peldador.TransApplet80.ImageSignature80.ImageSignature80;
 	public class MatchingEngineSortedDiagonosis
 	{
 		private ImageSignature80 imgSig1,imgSig2;
