@@ -24,7 +24,7 @@ public class SignatureTests : System.IDisposable
     public void Dispose() { Directory.Delete(dir, true); }
 
     // shape 0..3 on a background of the given grey; noise > 0 darkens a few pixels
-    static Bitmap Draw(int shape, int background, int noise)
+    internal static Bitmap Draw(int shape, int background, int noise)
     {
         var b = new Bitmap(64, 64);
         using (var g = Graphics.FromImage(b))
@@ -39,15 +39,17 @@ public class SignatureTests : System.IDisposable
         return b;
     }
 
-    string Save(string name, Bitmap b)
+    string Save(string name, Bitmap b) { return Save(dir, name, b); }
+
+    internal static string Save(string dir, string name, Bitmap b)
     {
         string f = Path.Combine(dir, name + ".png");
         b.Save(f, System.Drawing.Imaging.ImageFormat.Png);
         return f;
     }
 
-    // originals o0..o3 and their changed copies c0..c3 in a sorted library; both filters trained on the pairs
-    MatchingEngine Engine()
+    // the signatures of originals o0..o3 and their changed copies c0..c3 in sigs.txt, the pairs in pairs.txt
+    internal static void Signatures(string dir, RichTextBox rtb)
     {
         var f = new ImageSignatureFilter(rtb);
         File.WriteAllText(Path.Combine(dir, "sigs.txt"), "0\n26\n");
@@ -55,11 +57,17 @@ public class SignatureTests : System.IDisposable
         Assert.True(lib.load(Path.Combine(dir, "sigs.txt")));
         for (int i = 0; i < 4; i++)
         {
-            Assert.True(lib.addSignature(f.getSignature(Save("o" + i, Draw(i, 255, 0)))));
-            Assert.True(lib.addSignature(f.getSignature(Save("c" + i, Draw(i, 230, 5)))));
+            Assert.True(lib.addSignature(f.getSignature(Save(dir, "o" + i, Draw(i, 255, 0)))));
+            Assert.True(lib.addSignature(f.getSignature(Save(dir, "c" + i, Draw(i, 230, 5)))));
         }
         Assert.True(lib.backup(Path.Combine(dir, "sigs.txt")));
         File.WriteAllText(Path.Combine(dir, "pairs.txt"), "4\n1\to0\tc0\n2\to1\tc1\n3\to2\tc2\n4\to3\tc3\n");
+    }
+
+    // the library sorted; both filters of the engine trained on the pairs
+    MatchingEngine Engine()
+    {
+        Signatures(dir, rtb);
 
         var nf = new MatchingEngineTraining80(rtb);
         Assert.True(nf.train(Path.Combine(dir, "sigs.txt"), Path.Combine(dir, "pairs.txt")));

@@ -13,8 +13,7 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
             a = a1;
             trainingObject = new MatchEngineTrainingBFObject(this);
             quickLoad = new QuickLoadBF(this);
-            quickLoad.loadDataStructure();
-            trained = true;
+            trained = quickLoad.loadDataStructure();
         }
 
         public MatchingEngineBFTraingLayer(MatchingEngineTrainingBF80 a1, string newDataFolder)
@@ -23,8 +22,7 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
             trainingObject = new MatchEngineTrainingBFObject(this);
             quickLoad = new QuickLoadBF(this);
             quickLoad.filename = System.IO.Path.Combine(newDataFolder, "p5.txt");
-            quickLoad.loadDataStructure();
-            trained = true;
+            trained = quickLoad.loadDataStructure();
         }
 
         internal int check()

@@ -16,6 +16,14 @@ namespace Peldador.TransApplet80.MatchingEngineTraining80
                 points[k] = new List<int[]>();
         }
 
+        // one difference an attribute at every level
+        internal DataStructureNF(int[] difference)
+            : this(difference.Length)
+        {
+            for (int k = 0; k < difference.Length; k++)
+                add(k, 0, difference[k]);
+        }
+
         internal void add(int k, int level, int difference)
         {
             points[k].Add(new int[] { level, difference });

@@ -45,6 +45,13 @@ namespace Peldador.TransApplet80.MatchingEngineTraining80
             return abmtga1;
         }
 
+        // the tables of a filter that brings its own bounds
+        internal void setTables(DataStructureNF a, DataStructureNF a1)
+        {
+            abmtga = a;
+            abmtga1 = a1;
+        }
+
         public bool train(string sigFile, string matchFile)
         {
             SignatureFile.SignatureFile signatures = new SignatureFile.SignatureFile(display);
