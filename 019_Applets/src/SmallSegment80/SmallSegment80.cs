@@ -13,7 +13,7 @@ namespace Peldador.TransApplet80.SmallSegment80 {
     using System.Drawing;
     using System.IO;
 
-    public class SmallSegment80 {
+    public class SmallSegment80 : I_SmallSegment80 {
 
         internal RichTextBox display;
         internal MessageWindow msg;
@@ -147,10 +147,10 @@ namespace Peldador.TransApplet80.SmallSegment80 {
 
         internal ImageSignature80 sig1;
         internal ImageSignature80 sig2;
-        internal string softwareDir = Application.StartupPath + '\\';
+        internal string softwareDir = Application.StartupPath + Path.DirectorySeparatorChar;
         private int tempFileCount = 0;
         
-        internal SmallSegmentLayerLow(SmallSegment80 a1) : base(a1) { }
+        internal SmallSegmentLayerLow(SmallSegment80 a1) : base(a1) { Directory.CreateDirectory(softwareDir + "temp"); }
 
         internal bool init(Bitmap bKey, Bitmap bSource) {
             try {
@@ -185,7 +185,7 @@ namespace Peldador.TransApplet80.SmallSegment80 {
         }
         
         internal bool initLarge_old(Bitmap bKey, Bitmap bSource) {
-            string directory = softwareDir + "temp\\";
+            string directory = softwareDir + "temp" + Path.DirectorySeparatorChar;
             string curFileName = "Temp";
 
             try {
@@ -269,7 +269,7 @@ namespace Peldador.TransApplet80.SmallSegment80 {
                 if (fileType == 0) {
                     name = getKeyString();
                            
-                    if (Directory.Exists(softwareDir + "temp\\") == false) {
+                    if (Directory.Exists(softwareDir + "temp" + Path.DirectorySeparatorChar) == false) {
                         a.msg.appendText("Folder, " + name + " does not exist!\n");
                         return false;
                     }
@@ -310,7 +310,7 @@ namespace Peldador.TransApplet80.SmallSegment80 {
         }
 
         private string getKeyString() {
-            string name = softwareDir + "temp\\key_"
+            string name = softwareDir + "temp" + Path.DirectorySeparatorChar + "key_"
                         + DateTime.Now.Hour + "_"
                         + DateTime.Now.Minute + "_"
                         + DateTime.Now.Second + ".jpg";
@@ -334,7 +334,7 @@ namespace Peldador.TransApplet80.SmallSegment80 {
                 if (fileType == 0) {
                     name = getTempString(i);
 
-                    if (Directory.Exists(softwareDir + "temp\\") == false) {
+                    if (Directory.Exists(softwareDir + "temp" + Path.DirectorySeparatorChar) == false) {
                         a.msg.appendText("Folder, " + name + " does not exist!\n");
                         return false;
                     }
@@ -350,7 +350,7 @@ namespace Peldador.TransApplet80.SmallSegment80 {
 
                     bArray[i].Save(name, System.Drawing.Imaging.ImageFormat.Jpeg);
 
-                    sig2 = sigFilter.getSignature(new Bitmap(name), "" + (bArray.Length), "" + i, "" + i, 0, 0, 0, 0);
+                    using (Bitmap b = new Bitmap(name)) sig2 = sigFilter.getSignature(b, "" + (bArray.Length), "" + i, "" + i, 0, 0, 0, 0);
                 }
 
                 else if (fileType == 1) {
@@ -382,7 +382,7 @@ namespace Peldador.TransApplet80.SmallSegment80 {
                 if (fileType == 0) {
                     name = getTempString(i); 
 
-                    if (Directory.Exists(softwareDir + "temp\\") == false) {
+                    if (Directory.Exists(softwareDir + "temp" + Path.DirectorySeparatorChar) == false) {
                         a.msg.appendText("Folder, " + name + " does not exist!\n");
                         return false;
                     }
@@ -400,7 +400,7 @@ namespace Peldador.TransApplet80.SmallSegment80 {
 
                     p.Image = (Bitmap)bArray[i];
 
-                    sig2 = sigFilter.getSignature(new Bitmap(name), "" + (bArray.Length), "" + i, "" + i, 0, 0, 0, 0);
+                    using (Bitmap b = new Bitmap(name)) sig2 = sigFilter.getSignature(b, "" + (bArray.Length), "" + i, "" + i, 0, 0, 0, 0);
                 }
 
                 else if (fileType == 1) {
@@ -446,7 +446,7 @@ namespace Peldador.TransApplet80.SmallSegment80 {
                 string tempString = getTempString(i);
                 sArrayImage.Save(tempString, System.Drawing.Imaging.ImageFormat.Jpeg);
                 
-                sig2 = sigFilter.getSignature(new Bitmap(tempString), "" + (xArray.Length), "" + i, "" + i, 0, 0, 0, 0);
+                using (Bitmap b = new Bitmap(tempString)) sig2 = sigFilter.getSignature(b, "" + (xArray.Length), "" + i, "" + i, 0, 0, 0, 0);
 
                 if (canPrint) {
                     a.msg.appendText(sig1.toString() + "\n");
@@ -467,7 +467,7 @@ namespace Peldador.TransApplet80.SmallSegment80 {
             try {
                 sig2 = null;
 
-                if (Directory.Exists(softwareDir + "temp\\") == false) {
+                if (Directory.Exists(softwareDir + "temp" + Path.DirectorySeparatorChar) == false) {
                     a.msg.appendText("Folder, " + name + " does not exist!\n");
                     return false;
                 }
@@ -504,14 +504,14 @@ namespace Peldador.TransApplet80.SmallSegment80 {
 
         private string getTempString(int i) {
             this.tempFileCount = (tempFileCount + 1) % 10;
-            string name = softwareDir + "temp\\temp_" +
+            string name = softwareDir + "temp" + Path.DirectorySeparatorChar + "temp_" +
                                   tempFileCount +
                                   ".jpg";
             return name;
         }
 
         private string getTempString1(int i) {
-            string name = softwareDir + "temp\\temp_"
+            string name = softwareDir + "temp" + Path.DirectorySeparatorChar + "temp_"
                                       + DateTime.Now.Hour + "_"
                                       + DateTime.Now.Minute + "_"
                                       + DateTime.Now.Second + "_"
