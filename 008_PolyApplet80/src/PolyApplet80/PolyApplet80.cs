@@ -663,7 +663,7 @@ namespace Peldador.PolyApplet80
 
         public int getBioFilterFaultScale()
         {
-            return abmLayer.matchingHigh.getBioFilterFaultScale();
+            return abmLayer.matchingHigh.getNNUSFilterFaultScale();
         }
 
         public void setNNUSFilterThreshold(int x)

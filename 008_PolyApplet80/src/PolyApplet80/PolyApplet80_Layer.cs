@@ -215,7 +215,7 @@ namespace Peldador.PolyApplet80
                 if (aSym == SymxScaling1D)
                 {
 
-                    if ((gd.bm_SymyDim < 0) && ((gd.bm_SymxDim) != (gd.bm_SymEnd - gd.bm_SymStart + 1)))
+                    if ((gd.bm_SymyDim > 0) && ((gd.bm_SymxDim) != (gd.bm_SymEnd - gd.bm_SymStart + 1)))
                     {
                         a.appendText("Symmetry parameters are inconsistent with 1D x-scaling!  ");
                         gd.SetOfSymmetryIndex = 0;
@@ -265,7 +265,6 @@ namespace Peldador.PolyApplet80
                                 a.appendText("2D scale and rotation symmetry!\n  ");
                             }
 
-                symStatus = false;
                 return true;
             }
 

@@ -1,6 +1,5 @@
 using System;
 using Engine_Help;
-using Neural_Win80;
 
 namespace Peldador.PolyApplet80
 {

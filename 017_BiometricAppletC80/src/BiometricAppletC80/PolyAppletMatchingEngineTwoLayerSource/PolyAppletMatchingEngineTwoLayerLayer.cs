@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Engine_Help;
-using Neural_Win80;
 
 namespace Peldador.PolyApplet80
 {
@@ -307,7 +306,7 @@ namespace Peldador.PolyApplet80
             sum_avg_poly = (sum_sum_poly + sum_max_poly) / 2;
 
             if (a.gd.imagetype == 0)
-                sum += sum_sum;
+                sum = sum_sum;
             else if (a.gd.imagetype == 1)
                 sum = sum_max;
             else if (a.gd.imagetype == 2)
@@ -354,7 +353,7 @@ namespace Peldador.PolyApplet80
             sum_avg_poly = (sum_sum_poly + sum_max_poly) / 2;
 
             if (a.gd.imagetype == 0)
-                sum += sum_sum;
+                sum = sum_sum;
             else if (a.gd.imagetype == 1)
                 sum = sum_max;
             else if (a.gd.imagetype == 2)
