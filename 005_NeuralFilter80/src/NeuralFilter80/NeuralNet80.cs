@@ -182,7 +182,7 @@ namespace Peldador.TransApplet80.NeuralNet80
 
 				nnLayer.appendText(
 					"Neural Net: " + nnLayer.abmInterface.getNeuronW( )
-					+ " x " + nnLayer.abmInterface.getNeuronW( ) + "\n" );
+					+ " x " + nnLayer.abmInterface.getNeuronH( ) + "\n" );
 			}
 		}    
 

@@ -74,7 +74,7 @@ namespace Peldador.TransApplet80.NeuralNet80
 			{
 				appendText( e.ToString( ) );   
 			}
-			return true;
+			return trained;
 		}
 
 		//overloading train 
@@ -122,7 +122,7 @@ namespace Peldador.TransApplet80.NeuralNet80
 			{
 				appendText( e.ToString( ) );   
 			}
-			return true;
+			return trained;
 		}
 
 		//overloading retrain 
@@ -144,6 +144,8 @@ namespace Peldador.TransApplet80.NeuralNet80
 
 		public bool getImage( Bitmap bImg, int iPrint  )
 		{		
+			a.abmnlabmdata.xw = bImg.Width;
+			a.abmnlabmdata.yh = bImg.Height;
 			a.imagePacket.imageOriginal =  bImg;		
 			trainSignature = a.signatureFilter.getSignature( bImg );		
 			if ( a.imagePacket == null )

@@ -1,10 +1,8 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-using Peldador.CompoundBitmap;
 using Peldador.TransApplet80.ImagePacket80;
 using Peldador.TransApplet80.Results_1N80;
-using Peldador.TransApplet80.PeldadorImage80;
 
 namespace Peldador.TransApplet80.NeuralNet80
 {
