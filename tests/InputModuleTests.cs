@@ -124,6 +124,17 @@ public class InputModuleTests : System.IDisposable
         Assert.Equal(new[] { "k9", "9" }, l.key9);
         Assert.Contains("Skipped, no image file: " + P("missing.jpg"), rtb.Text);
         Assert.Contains(P("list.txt") + " 0:\n", rtb.Text);
+
+        // a path relative to the working folder comes back absolute
+        string cwd = Directory.GetCurrentDirectory();
+        Directory.SetCurrentDirectory(dir);
+        try
+        {
+            Assert.True(m.setFileSegmentKeyList(ListFile("b.png\tB1\t1\t2\t3\t4" + keys)));
+            Assert.Equal(new[] { P("b.png") }, m.getList().imageAbsoultePath);
+            Assert.Equal(dir + Path.DirectorySeparatorChar, m.getList().imagePath[0]);
+        }
+        finally { Directory.SetCurrentDirectory(cwd); }
     }
 
     [Fact]

@@ -108,6 +108,14 @@ public class LibraryTests : System.IDisposable
         Assert.Equal(new[] { "3", "9" }, File.ReadAllLines(outFile).Take(2));
         Assert.Equal(5, File.ReadAllLines(outFile).Length);
         Assert.False(lib.mergeLibrary(Path.Combine(dir, "none.txt"), outFile, outFile));
+
+        // a file that fails part-way adds none of its records
+        lib.load(Library("a.txt", 2, Row(1, 1, "a")));
+        File.WriteAllText(Path.Combine(dir, "broken.txt"), "3\n9\n" + Row(2, 2, "b") + "\n" + Row(3, 3, "c") + "\n");
+        Assert.False(lib.loadAdditionalLibrary(Path.Combine(dir, "broken.txt")));
+        Assert.Equal(1, lib.getNumberOfSigutures());
+        Assert.True(lib.loadAdditionalLibrary(Library("b.txt", 2, Row(2, 2, "b"))));
+        Assert.Equal(2, lib.getNumberOfSigutures());
         Assert.Contains("Library Loading Fails!", rtb.Text);
     }
 
@@ -127,6 +135,18 @@ public class LibraryTests : System.IDisposable
         lib.getList().Reset();
         Assert.Equal("k9", lib.getList().CurrentItem().getKeyWords(9));
         Assert.Equal(Row(7, 1, "a") + keys, lib.getList().CurrentItem().toString());
+
+        // an added signature has no keywords: its record gets ten empty ones, so the backup loads again
+        var sig = new ImageSignature80();
+        sig.setSignature(new[] { 8, 2 });
+        sig.setID("n");
+        Assert.True(lib.addSignature(sig));
+        string bk = Path.Combine(dir, "kbk.txt");
+        Assert.True(lib.backup(bk));
+        var again = new ImageLibrary(rtb);
+        again.setSignatureType(1);
+        Assert.True(again.load(bk));
+        Assert.Equal(2, again.getNumberOfSigutures());
     }
 
     [Fact]

@@ -63,6 +63,12 @@ public class PolyApplet63Tests : System.IDisposable
         p.setTrainFile(F("more.txt", "* one more *\n8\n00001 100\n"));
         Assert.True(p.retrain());
         Assert.Equal(2000, p.match("00001100".ToCharArray()));
+
+        // vectors of another N are refused and the net keeps its N
+        p.setTrainFile(F("other.txt", "* N = 6 *\n6\n110000\n"));
+        Assert.False(p.retrain());
+        Assert.Equal(8, p.getN());
+        Assert.Equal(3000, p.match("11000100".ToCharArray()));
     }
 
     [Fact]

@@ -39,6 +39,11 @@ public class VisualDataTests
 
         Assert.True(v.print());
         Assert.Contains("Cluster 1: \n150\n152", rtb.Text);
+
+        // no hits: no cluster, and none left from the run before
+        v.setInput(new Results_1N());
+        Assert.False(v.process());
+        Assert.Equal(0, v.getNumberOfClusters());
     }
 
     [Fact]

@@ -89,6 +89,7 @@ namespace Peldador.PolyApplet63
 		public int bm_retrain(int iSym)
 		{
 			char[] position = new char[1000000];
+			int previousN = this.gd.N; // the trained N: the file test sets gd.N from the new file
 			if (this.tu.bm_trainDtest() != 0)
 			{
 				this.error("Training Class: Please Test Retraining File");
@@ -110,10 +111,10 @@ namespace Peldador.PolyApplet63
 			this.gd.bm_order.backN(1);
 			this.gd.bm_index.backN(1);
 			this.trn.SkipComment();
-			int previousN = this.gd.N;
 			this.trn.ReadN(1);
 			if (this.gd.N != previousN)
 			{
+				this.gd.N = previousN;
 				this.trn.CloseRetrainFile();
 				return 3;
 			}

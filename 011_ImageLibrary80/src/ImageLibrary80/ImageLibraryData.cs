@@ -108,7 +108,7 @@ namespace Peldador.TransApplet80.ImageLibrary80
 					owner.appendText("Library file, " + file + ", has a different number of attributes!\n");
 					return false;
 				}
-				ImageSignatureList list = (loadCode == 1 && y != null) ? y : new ImageSignatureList(m);
+				ImageSignatureList list = new ImageSignatureList(m);
 				int fields = m + 7 + (owner.signatureType == 1 ? 10 : 0);
 				int row = 0;
 				String line;
@@ -154,6 +154,13 @@ namespace Peldador.TransApplet80.ImageLibrary80
 				{
 					owner.appendText("Reading signature file: File does not have enough records (" + row + " of " + n + ")!\n");
 					return false;
+				}
+				if (loadCode == 1 && y != null)
+				{
+					// added to the library only once the whole file has read
+					for (list.Reset(); !list.EndOfList(); list.Advance())
+						y.InsertAfter(list.CurrentItem());
+					list = y;
 				}
 				M = m;
 				N = n;

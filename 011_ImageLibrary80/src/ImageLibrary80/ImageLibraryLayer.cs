@@ -141,7 +141,7 @@ namespace Peldador.TransApplet80.ImageLibrary80
 			if (b == false)
 				return false;
 			
-			b = imgLibLoad.y.InsertAfter(sig);
+			b = imgLibLoad.y.InsertAfter(signatureType == 1 ? sig.copyWithKeyWords() : sig);
 			return b;
 		}
 

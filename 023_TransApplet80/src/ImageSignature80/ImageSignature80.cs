@@ -94,6 +94,14 @@ namespace Peldador.TransApplet80.ImageSignature80
             return c;
         }
 
+        /// <summary>a copy with the ten keywords of a type-1 record, empty where it has none</summary>
+        internal ImageSignature80 copyWithKeyWords()
+        {
+            ImageSignature80 c = copy();
+            if (c.keyWords == null) c.keyWords = new string[] { "", "", "", "", "", "", "", "", "", "" };
+            return c;
+        }
+
         public string toString()
         {
             StringBuilder sb = new StringBuilder();

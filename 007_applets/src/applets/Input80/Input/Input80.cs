@@ -124,7 +124,7 @@ namespace Peldador.TransApplet80.Input80 {
 		pathNameIDXYWHKey pni = new pathNameIDXYWHKey();
 		List<string> lines = new List<string>();
 		List<string> files = new List<string>();
-		foreach(string line in File.ReadAllLines(file)) {
+		foreach(string line in Array.ConvertAll(File.ReadAllLines(file), new abmInputLayerFileSegmented(this).relToAbs)) {
 			if(line.Trim() == "") {
 				continue;
 			}

@@ -87,7 +87,7 @@ namespace Peldador.TransApplet80.Input80 {
 		return true;
 	}
 
-	private string relToAbs(String sTmp) {
+	internal string relToAbs(String sTmp) {
 		if(isBlank(sTmp)) {
 			return sTmp;
 		}

@@ -30,7 +30,11 @@ namespace Peldador.TransApplet80.VisualDataOutout
 
         internal bool process()
         {
-               results_MaxMin.getMaxMin(results_1N,h80);
+            if (!results_MaxMin.getMaxMin(results_1N, h80))
+            {
+                numberOfClusters = 0;
+                return false;
+            }
                
             maxKey1 = results_MaxMin.maxKey1;
             minKey1 = results_MaxMin.minKey1;

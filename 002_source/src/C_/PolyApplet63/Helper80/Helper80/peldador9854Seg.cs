@@ -126,6 +126,7 @@ namespace Peldador.PolyApplet63
             int sum;
             char[] position = new char[65000];
             int i = 0;
+            int N = gd.N; // the trained N: the file test sets gd.N from the new file
 
             // reinitialize train file
             if (tu.bm_trainDtest() != 0)
@@ -162,10 +163,10 @@ namespace Peldador.PolyApplet63
             // Initial seek to skip comments and retrain file neuron size
             trn.SkipComment();
 
-            int N = gd.N;
             trn.ReadN(1);
             if (gd.N != N)
             {
+                gd.N = N;
                 trn.CloseRetrainFile();
                 return 3;
             }
