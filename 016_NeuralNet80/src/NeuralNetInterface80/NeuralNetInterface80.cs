@@ -43,9 +43,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
 
         public long entryPoint(int whichfile, int tempmode1, int[] Imgarray, int new_h, int new_w, int fCode)
         {
-            char[] c = new char[Imgarray.Length];
-            for (int i = 0; i < c.Length; i++)
-                c[i] = (char)('0' + Math.Max(0, Math.Min(9, Imgarray[i])));
+            char[] c = PolyAppletTrain80.polyAppletTrain80.digits(Imgarray);
             if (whichfile == 1) return abm.train(c) ? 1 : 0;
             if (whichfile == 2) return abm.retrain(c) ? 1 : 0;
             if (whichfile == 3 || whichfile == 4)

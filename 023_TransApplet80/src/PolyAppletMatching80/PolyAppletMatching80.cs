@@ -3,6 +3,7 @@ using Peldador.PolyApplet80;
 using Peldador.TransApplet80.BioFilter80;
 using Peldador.TransApplet80.NeuralFilter80;
 using Peldador.TransApplet80.PolyAppletBus80;
+using Peldador.TransApplet80.PolyAppletTrain80;
 using Peldador.TransApplet80.Results_1N80;
 using Peldador.TransApplet80.UnsupervisedFilter80;
 
@@ -24,10 +25,7 @@ namespace Peldador.TransApplet80.PolyAppletMatching80
 
         public Results_1N match11(int[] matchArray)
         {
-            char[] c = new char[matchArray.Length];
-            for (int i = 0; i < c.Length; i++)
-                c[i] = (char)('0' + Math.Max(0, Math.Min(9, matchArray[i])));
-            return match(c, 0);
+            return match(polyAppletTrain80.digits(matchArray), 0);
         }
 
         public Results_1N match11(char[] matchArray) { return match(matchArray, 0); }

@@ -65,7 +65,8 @@ namespace Peldador.TransApplet80.PolyAppletTrain80
             return sum;
         }
 
-        private static char[] digits(int[] v)
+        // the digits of a vector of values 0..9 (clamped), as the net takes them
+        internal static char[] digits(int[] v)
         {
             if (v == null) return null;
             char[] c = new char[v.Length];
