@@ -91,9 +91,9 @@ public class MatchingEngineTests : System.IDisposable
         Assert.True(long.Parse(r.getScore(0)) > long.Parse(r.getScore(1)));
         Assert.Contains("Total Number of Matches = 2", rtb.Text);
 
-        // 1% of five images: only those with the same attribute 0
-        Assert.Equal(1, me.findMatch1Percent(Sig(12, 24, "q")).getNumberOfMatches());
-        Assert.Equal(2, me.findMatch(Sig(12, 24, "q")).getNumberOfMatches());
+        // 1% of five images: only those with the same attribute 0 (e), not b (12) that the radius lets match
+        Assert.Equal(1, me.findMatch1Percent(Sig(11, 28, "q")).getNumberOfMatches());
+        Assert.Equal(2, me.findMatch(Sig(11, 28, "q")).getNumberOfMatches());
     }
 
     [Fact]

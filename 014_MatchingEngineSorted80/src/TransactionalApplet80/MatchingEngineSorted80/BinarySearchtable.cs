@@ -224,7 +224,7 @@ namespace Peldador.TransApplet80.MatchingEngineSorted80
 
     public long getTheEnd(long theSum)
     {
-        long theEnd = start[getIndexEnd(theSum)] + length[getIndexEnd(theSum)];
+        long theEnd = start[getIndexEnd(theSum)] + length[getIndexEnd(theSum)] - 1;
 
         if (theEnd > NLibrary - 1L)
             theEnd = NLibrary - 1L;
