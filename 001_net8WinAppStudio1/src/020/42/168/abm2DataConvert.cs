@@ -84,6 +84,10 @@ namespace Peldador.PolyApplet63.abm2
 				for (int k = 0; k < N; k++)
 				{
 					x = readDouble();
+					if (!notEqual(x, emptyField))
+					{
+						continue;
+					}
 					if (x > bm_arraymax[k])
 					{
 						bm_arraymax[k] = x;
@@ -118,6 +122,11 @@ namespace Peldador.PolyApplet63.abm2
 		public bool dataPreProcessingExp(double emptyField)
 		{
 			bool flag = dataTest();
+			if (!flag)
+			{
+				appendText("abm2DataCovert: Testing fails!\n");
+				return false;
+			}
 			reset();
 			flag = testTrainHeader();
 			if (!flag)
@@ -160,6 +169,11 @@ namespace Peldador.PolyApplet63.abm2
 				{
 					x = readDouble();
 					x = reformatSmall(x);
+					if (!notEqual(x, emptyField))
+					{
+						bm_arraytemp[k] = 1.0;
+						continue;
+					}
 					double num = (x - bm_arraytemp[k]) / bm_arraytemp[k];
 					if (num > bm_arraymax[k])
 					{
