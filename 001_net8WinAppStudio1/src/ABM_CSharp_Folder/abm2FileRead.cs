@@ -187,7 +187,7 @@ namespace Peldador.PolyApplet63.abm2 {
             if (!b) return failedDouble;
             String s = sNext.Trim();
             try {
-                double tempDouble = Double.Parse(s);
+                double tempDouble = Double.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
                 return tempDouble;
             }
             catch {
