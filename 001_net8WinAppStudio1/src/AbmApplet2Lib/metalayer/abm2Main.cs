@@ -227,7 +227,7 @@ namespace Peldador.PolyApplet63.abm2
                 //Close it!
                 a.Close();
             }catch(Exception B){
-                appendText(B.ToString()+" "+temp1+" "+abmTrainText[temp1].Length+"\n");
+                appendText(B.ToString()+" "+temp1+" "+(temp1 < abmTrainText.Length && abmTrainText[temp1] != null ? abmTrainText[temp1].Length.ToString() : "null")+"\n");
                 return false;
             }
             return true;
