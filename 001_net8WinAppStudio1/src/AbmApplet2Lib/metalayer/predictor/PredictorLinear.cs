@@ -475,6 +475,11 @@ namespace Peldador.PolyApplet63.abm2
             int temp2;
             int N = decisionMakerAbmTrain.N;
             int Nrow = (int)decisionMakerAbmTrain.lRow;//number of rows
+            if (Nrow < Trend - 1)
+            {
+                a.appendText("Data file error: fewer rows than Trend - 1 = " + (Trend - 1) + "!\n");
+                return false;
+            }
 
             //save option info
 
