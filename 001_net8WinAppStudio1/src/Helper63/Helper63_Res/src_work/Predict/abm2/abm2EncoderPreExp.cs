@@ -241,7 +241,7 @@ namespace Peldador.PolyApplet63.abm2
                     {
                         delta = (double)1.0;
                         // Invalid data
-						deltaArray[num1] = delta;
+						deltaArray[num1] = bm_x;
 						bm_arrayLast[num1++ % M_Train] = bm_x;
                         deltaOld[temp2] = (double)1.0;
                     }
@@ -517,7 +517,7 @@ namespace Peldador.PolyApplet63.abm2
                         deltaOld[temp2] = (double)1.0;
                     }
                         int N = temp2;
-                        if (decisionMakerAbmTrain.notEqual(delta, a.Emptyfield))
+                        if (decisionMakerAbmTrain.notEqual(bm_x, a.Emptyfield))
                         {
                             temp1 = getAdjustedDouble(delta,N,a.Precision);
                             sb.Append(a.getString(bm_mode, temp1));
@@ -658,7 +658,7 @@ namespace Peldador.PolyApplet63.abm2
                     {
                         delta = (double)1.0;
                         // Invalid data
-                        deltaArray[num1] = delta;
+                        deltaArray[num1] = bm_x;
                         bm_arrayLast[num1++ % M_Train] = bm_x;
                         deltaOld[temp2] = (double)1.0;
                     }
