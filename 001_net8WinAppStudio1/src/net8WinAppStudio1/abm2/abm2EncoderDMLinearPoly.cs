@@ -146,7 +146,7 @@ namespace Peldador.PolyApplet63.abm2
 					this.a.dmReco[i, j] = Xorg;
 					if (this.decisionMakerAbmReco.notEqual(Xorg, this.a.Emptyfield))
 					{
-						int Xout = this.decisionMakerAbmReco.getAdjustedDouble(Xorg, j,precisionp);
+						int Xout = this.decisionMakerAbmReco.getAdjustedDoublePoly(Xorg, j,precisionp);
                         this.a.abmRecognitionText.Append(this.a.getStringPoly(bm_mode, Xout));
 					}
 					else
