@@ -70,6 +70,7 @@ namespace Peldador.PolyApplet63
 		public void set(RichTextBox d)
 		{
 			this.display = d;
+			gd.display = d;
 		}
 
 		public void setN(int n)
@@ -561,6 +562,7 @@ namespace Peldador.PolyApplet63
 			}
 			if (aSym == 0)
 			{
+				gd.SetOfSymmetryIndex = 0;
 				appendMessage("No symmetry! \n  ");
 			}
 			else if (aSym == SymxTranslation1D)
@@ -738,6 +740,7 @@ namespace Peldador.PolyApplet63
 			gd.bm_SymEnd = -1;
 			gd.bm_SymxDim = -1;
 			gd.bm_SymyDim = -1;
+			symStatus = false;
 		}
 
 		public int getSymmetry()
