@@ -61,12 +61,17 @@ namespace Peldador.PolyApplet63
 					{
 					char ch;
 					ch = (char)gd.Instream.ReadByte();
-					while (!char.IsDigit((char)ch))
+					while (!char.IsDigit((char)ch) && ch != '\uffff')
 						ch = (char)gd.Instream.ReadByte();
 					while ((char.IsDigit((char)ch)))
 						{
 						nt = nt + ch;
 						ch = (char)gd.Instream.ReadByte();
+						}
+					if (nt.Length == 0)
+						{
+						error("I/O Exception: Read Train/Retraining File");
+						return;
 						}
 					gd.N = int.Parse(nt);
 					}
