@@ -78,7 +78,7 @@ namespace Peldador.PolyApplet63
                     temp = temp + (char)char1;
                     char1 = f1.ReadByte();
                 }
-                gd.N = Convert.ToInt32(temp);
+                if (!Int32.TryParse(temp, out gd.N)) gd.N = -1;
 
                 if (gd.N < 6 || gd.N > 1000000)
                 {
@@ -339,7 +339,7 @@ namespace Peldador.PolyApplet63
                     temp = temp + (char)char1;
                     char1 = f1.ReadByte();
                 }
-                gd.n1 = Convert.ToInt32(temp);
+                if (!Int32.TryParse(temp, out gd.n1)) gd.n1 = -1;
                 if (gd.n1 < 1 || gd.n1 > 1000000)
                 {
                     error("Test User Data: User Distribution File\n The number of ouput neurons, " + gd.n1 + ", is out of range\n");
@@ -368,7 +368,7 @@ namespace Peldador.PolyApplet63
                     temp = temp + (char)char1;
                     char1 = f1.ReadByte();
                 }
-                gd.m1 = Convert.ToInt32(temp);
+                if (!Int32.TryParse(temp, out gd.m1)) gd.m1 = -1;
                 if (gd.m1 < 1 || gd.n1 > 1000000)
                 {
                     error("Test User Data: User Distribution File\n The number of ouput patterns, " + gd.m1 + ", is out of range\n");
@@ -471,7 +471,7 @@ namespace Peldador.PolyApplet63
                     temp = temp + (char)char1;
                     char1 = f1.ReadByte();
                 }
-                gd.N = Convert.ToInt32(temp);
+                if (!Int32.TryParse(temp, out gd.N)) gd.N = -1;
 
                 if (gd.N < 6 || gd.N > 1000000)
                 {
@@ -595,7 +595,7 @@ namespace Peldador.PolyApplet63
                     temp = temp + (char)char1;
                     char1 = f1.ReadByte();
                 }
-                gd.N = Convert.ToInt32(temp);
+                if (!Int32.TryParse(temp, out gd.N)) gd.N = -1;
 
                 if (gd.N < 6 || gd.N > 1000000)
                 {
