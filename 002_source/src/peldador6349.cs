@@ -64,6 +64,7 @@ namespace Peldador.PolyApplet63
         {
             this.display = d;
             this.h80 = new Helper80(display);
+            this.gd.display = d;
         }
 
         public void setN(int n)
@@ -512,6 +513,7 @@ namespace Peldador.PolyApplet63
             {
                 if (aSym == 0)
                 {
+                    gd.SetOfSymmetryIndex = 0;
                     appendMessage("No symmetry! \n  ");
                 }
                 else if (statSym1)
@@ -674,6 +676,7 @@ namespace Peldador.PolyApplet63
             gd.bm_SymEnd = -1;
             gd.bm_SymxDim = -1;
             gd.bm_SymyDim = -1;
+            symStatus = false;
         }
 
         public int getSymmetry()
