@@ -35,9 +35,9 @@ internal class peldador4731
   public void SkipComment()
   { try
     { int c1 = gd.Instream.ReadByte();
-      while (c1 != '*') c1 = gd.Instream.ReadByte();
+      while (c1 != '*' && c1 != -1) c1 = gd.Instream.ReadByte();
       c1 = gd.Instream.ReadByte();
-      while (c1 != '*') c1 = gd.Instream.ReadByte();
+      while (c1 != '*' && c1 != -1) c1 = gd.Instream.ReadByte();
     }
     catch (IOException e)
     {	error("I/O Exception: Read Train/Retraining File");
@@ -49,12 +49,12 @@ internal class peldador4731
     if (r == 1)
     { try
       { char c1 = (char) gd.Instream.ReadByte();
-        while (isDigit(c1) == false) c1 = (char) gd.Instream.ReadByte();
+        while (isDigit(c1) == false && c1 != '\uffff') c1 = (char) gd.Instream.ReadByte();
         while (isDigit(c1))   
         { str += c1;
           c1 = (char)gd.Instream.ReadByte();
         }
-        gd.N = int.Parse(str);
+        if (str.Length > 0) gd.N = int.Parse(str);
       }
       catch (IOException e)
       { error("I/O Exception: Open Training/Retraining File");
