@@ -257,7 +257,7 @@ internal class peldador5378
       { temp2[y] = temp[y] = '0';
 	if (y < (gd.bm_SymStart)) temp[y] = temp2[y] = position[y];
  	else if (y > gd.bm_SymEnd) temp[y] = temp2[y] = position[y];
-	else if (y >= (gd.bm_SymStart+ymin))
+	else if (y >= (gd.bm_SymStart+ymin*gd.bm_SymxDim))
 	  {
 	    x = ptox(y); newy = ptoy(y); newy -= ymin;
 	    newp = xytop(x, newy);
@@ -301,7 +301,7 @@ internal class peldador5378
       { temp2[y] = temp[y] = '0';
 	if (y < (gd.bm_SymStart)) temp[y] = temp2[y] = position[y];
  	else if (y > gd.bm_SymEnd) temp[y] = temp2[y] = position[y];
-	else if (y >= (gd.bm_SymStart+ymin))
+	else if (y >= (gd.bm_SymStart+ymin*gd.bm_SymxDim) && ptox(y) >= xmin)
 	  {
 	    x = ptox(y); newx = ptoy(y); x -= xmin; newx -= ymin;
 	    newp = xytop(x, newx);
