@@ -21,9 +21,9 @@ namespace Peldador.TransApplet80.ImageList80
 		public ImageList80 Clone(){
 			ImageList80 imgl = new ImageList80();
 			
-			string[] slst = new string[seachDirList.Length];
+			string[] slst = (seachDirList == null) ? null : new string[seachDirList.Length];
 
-				for(int i = 0 ;i < slst.Length; i++){
+				for(int i = 0 ;slst != null && i < slst.Length; i++){
 					slst[i] = seachDirList[i];
 				}
 				imgl.setStatus(this.getStatus());
