@@ -270,6 +270,7 @@ namespace Peldador.PolyApplet80
 
 
 
+            gd.SetOfSymmetryIndex = aSym;
             return true;
         }//end of setSymmetry
 
@@ -393,6 +394,7 @@ namespace Peldador.PolyApplet80
             gd.bm_SymEnd = -1;
             gd.bm_SymxDim = -1;
             gd.bm_SymyDim = -1;
+            symStatus = false;
 
         }//end of deleteSymDimension
 
