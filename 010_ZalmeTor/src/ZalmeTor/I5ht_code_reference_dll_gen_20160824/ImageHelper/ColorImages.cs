@@ -157,6 +157,8 @@ namespace Peldador.TransApplet80.ImageHelper
                     {
                         Color cC = b.GetPixel(i, j);
                         int avgR = (int)(colorCorrectionR_2_1 * cC.R + colorCorrectionR_2_2 * cC.R * cC.R);
+                        if (avgR < 0)
+                            avgR = 0;
                         if (avgR > 255)
                             avgR = 255;
 
@@ -167,6 +169,8 @@ namespace Peldador.TransApplet80.ImageHelper
                         tTotalR = tTotalR + avgR;
 
                         int avgG = (int)(colorCorrectionG_2_1 * cC.G + colorCorrectionG_2_2 * cC.G * cC.G);
+                        if (avgG < 0)
+                            avgG = 0;
                         if (avgG > 255)
                             avgG = 255;
 
@@ -177,6 +181,8 @@ namespace Peldador.TransApplet80.ImageHelper
                         tTotalG = tTotalG + avgG;
 
                         int avgB = (int)(colorCorrectionB_2_1 * cC.B + colorCorrectionB_2_2 * cC.B * cC.B);
+                        if (avgB < 0)
+                            avgB = 0;
                         if (avgB > 255)
                             avgB = 255;
 
@@ -277,6 +283,8 @@ namespace Peldador.TransApplet80.ImageHelper
                         Color cC = b.GetPixel(i, j);
                         int avgR = (int)(colorCorrectionR_3_0 +
                             colorCorrectionR_3_1 * cC.R + colorCorrectionR_3_2 * cC.R * cC.R);
+                        if (avgR < 0)
+                            avgR = 0;
                         if (avgR > 255)
                             avgR = 255;
 
@@ -287,6 +295,8 @@ namespace Peldador.TransApplet80.ImageHelper
 
                         int avgG = (int)(colorCorrectionG_3_0 +
                             colorCorrectionG_3_1 * cC.G + colorCorrectionG_3_2 * cC.G * cC.G);
+                        if (avgG < 0)
+                            avgG = 0;
                         if (avgG > 255)
                             avgG = 255;
 
@@ -296,6 +306,8 @@ namespace Peldador.TransApplet80.ImageHelper
 
                         int avgB = (int)(colorCorrectionB_3_0 +
                             colorCorrectionB_3_1 * cC.B + colorCorrectionB_3_2 * cC.B * cC.B);
+                        if (avgB < 0)
+                            avgB = 0;
                         if (avgB > 255)
                             avgB = 255;
 
