@@ -507,6 +507,13 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
             int matchNumber;
             ImageSignature80 findMachle;
             ImageSignatureList y2 = y;
+            System.Collections.Generic.List<ImageSignature80> all = new System.Collections.Generic.List<ImageSignature80>();
+            y2.Reset();
+            while (!y2.EndOfList())
+            {
+                all.Add(y2.CurrentItem());
+                y2.Advance();
+            }
             i = 0;
             y.Reset();
             while (!y.EndOfList())
@@ -517,17 +524,15 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
                 appendText(x.getImagePath() + x.getImageName() + "\n");
 
                 int j1 = 0;
-                y2.Reset();
-                while (!y2.EndOfList())
+                while (j1 < all.Count)
                 {
-                    findMachle = y.CurrentItem();
+                    findMachle = all[j1];
                     if (compareRecord(x, findMachle))
                     {
                         matchNumber++;
                         appendText(findMachle.getImagePath() + findMachle.getImageName() + "\n");
                     }
 
-                    y2.Advance();
                     j1++;
                 }
                 totalMatch = totalMatch + matchNumber;
@@ -608,7 +613,7 @@ namespace Peldador.TransApplet80.MatchingEngineTrainingBF80
             sFileName = fn;
             bool ret = getSWCompare();
             if (!ret) return false;
-            appendText(sb.ToString());
+            this.msg.setText(sb.ToString());
             return true;
         }
 
