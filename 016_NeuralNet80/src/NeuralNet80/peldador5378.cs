@@ -430,7 +430,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
                     etemp[i] = temp[i] = position[i];
                     continue;
                 }
-                if (i < gd.bm_SymStart + smallest)
+                if (i < gd.bm_SymStart + smallest * gd.bm_SymxDim)
                 {
                     continue;
                 }
@@ -496,7 +496,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
                     etemp[i] = temp[i] = position[i];
                     continue;
                 }
-                if (i < gd.bm_SymStart + ysmallest)
+                if (i < gd.bm_SymStart + ysmallest * gd.bm_SymxDim || ptox(i) < xsmallest)
                 {
                     continue;
                 }
