@@ -55,7 +55,7 @@ namespace Peldador.TransApplet80.VisualDataOutout
             if (canPrint)
                 results_Clustering.printList_Min_Max(h80);
 
-            return true;
+            return numberOfClusters >= 0;
         }
 
         internal bool getRidOffMiddleScores()
@@ -76,6 +76,8 @@ namespace Peldador.TransApplet80.VisualDataOutout
                 results_1N = new Results_1N();
 
                 int i = 0;
+                int maxIndex = 0;
+                int minIndex = 0;
                 // Keep the first
                 string score = tempSort.getScore(0);
                 string x = tempSort.getX(0);
@@ -116,6 +118,7 @@ namespace Peldador.TransApplet80.VisualDataOutout
                         imageName = tempSort.getImageName(i);
                         key0 = tempSort.getKey0(i);
                         maxKey1 = tempKey1;
+                        maxIndex = i;
                     }
 
                     if (minKey1 > tempKey1)
@@ -130,10 +133,11 @@ namespace Peldador.TransApplet80.VisualDataOutout
                         imageName2 = tempSort.getImageName(i);
                         key02 = tempSort.getKey0(i);
                         minKey1 = int.Parse(tempSort.getKey1(i));
+                        minIndex = i;
                     }
                 }
 
-                int ijk = 0;
+                int ijk = maxIndex;
                 results_1N.addScore(score);
                 results_1N.addX(x);
                 results_1N.addY(y);
@@ -142,7 +146,7 @@ namespace Peldador.TransApplet80.VisualDataOutout
                 results_1N.addImageID(imageID);
                 results_1N.addImagePath(imagePath);
                 results_1N.addImageName(imageName);
-                results_1N.addR(tempSort.getR(0));
+                results_1N.addR(tempSort.getR(ijk));
                 results_1N.addKey0(key0);
                 results_1N.addKey1("" + maxKey1);
                 results_1N.addKey2(tempSort.getKey2(ijk));
@@ -154,6 +158,7 @@ namespace Peldador.TransApplet80.VisualDataOutout
                 results_1N.addKey8(tempSort.getKey8(ijk));
                 results_1N.addKey9(tempSort.getKey9(ijk));
 
+                ijk = minIndex;
                 results_1N.addScore(score2);
                 results_1N.addX(x2);
                 results_1N.addY(y2);
@@ -162,7 +167,7 @@ namespace Peldador.TransApplet80.VisualDataOutout
                 results_1N.addImageID(imageID2);
                 results_1N.addImagePath(imagePath2);
                 results_1N.addImageName(imageName2);
-                results_1N.addR(tempSort.getR(0));
+                results_1N.addR(tempSort.getR(ijk));
                 results_1N.addKey0(key02);
                 results_1N.addKey1("" + minKey1);
                 results_1N.addKey2(tempSort.getKey2(ijk));
