@@ -71,7 +71,7 @@ namespace Peldador.PolyApplet63
 					nt = nt + (char)ch;
 					ch = instream.ReadByte();
 					}
-				gd.N = int.Parse(nt);
+				if (!int.TryParse(nt, out gd.N)) gd.N = -1;
 				if (gd.N < 6 || gd.N > 1000000)
 					{
 					error("Test User Data: Training File/Neuron Number Out of Range\n");
@@ -301,7 +301,7 @@ namespace Peldador.PolyApplet63
 					nt = nt + (char)ch;
 					ch = instream.ReadByte();
 					}
-				gd.n1 = int.Parse(nt);
+				if (!int.TryParse(nt, out gd.n1)) gd.n1 = -1;
 				if (gd.n1 < 1 || gd.n1 > 1000000)
 					{
 					error("Test User Data: User Distribution File\n The number of ouput neurons, " + gd.n1 + ", is out of range\n");
@@ -329,7 +329,7 @@ namespace Peldador.PolyApplet63
 					nt = nt + (char)ch;
 					ch = instream.ReadByte();
 					}
-				gd.m1 = int.Parse(nt);
+				if (!int.TryParse(nt, out gd.m1)) gd.m1 = -1;
 				if (gd.m1 < 1 || gd.m1 > 1000000)
 					{
 					error("Test User Data: User Distribution File\n The number of ouput patterns, " + gd.m1 + ", is out of range\n");
@@ -423,7 +423,7 @@ namespace Peldador.PolyApplet63
 					nt = nt + (char)ch;
 					ch = instream.ReadByte();
 					}
-				gd.N = int.Parse(nt);
+				if (!int.TryParse(nt, out gd.N)) gd.N = -1;
 				if (gd.N < 6 || gd.N > 1000000)
 					{
 					error("Test User Data: Training File/Neuron Number Out of Range\n");
@@ -531,7 +531,7 @@ namespace Peldador.PolyApplet63
 					nt = nt + (char)ch;
 					ch = instream1.ReadByte();
 					}
-				gd.N = int.Parse(nt);
+				if (!int.TryParse(nt, out gd.N)) gd.N = -1;
 				if (gd.N < 6 || gd.N > 1000000)
 					{
 					error("Test User Data: Training File/Neuron Number Out of Range\n");
