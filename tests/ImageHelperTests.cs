@@ -101,5 +101,11 @@ public class ImageHelperTests
         Assert.Equal(Color.FromArgb(110, 100, 250).ToArgb(), ci.getColorImage().GetPixel(0, 0).ToArgb());
         Assert.Equal(new[] { 90, 170, 127 }, new[] { ci.getRedAvg(), ci.getGreenAvg(), ci.getBlueAvg() });
         Assert.Equal(new[] { 35, 55, 50, 120 }, new[] { ci.getRedAvg_3_1(), ci.getRedAvg_3_2(), ci.getGreenAvg_3_2(), ci.getGreenAvg_3_3() });
+
+        // a curve that falls below 0 is held there
+        Assert.True(ci.process2(0, 1, -0.02, 0, 1, 0, 0, 1, 0));
+        Assert.Equal(0, ci.getColorImage().GetPixel(0, 0).R);
+        Assert.True(ci.process2(1, -0.02, 1, 0, 1, 0));
+        Assert.Equal(0, ci.getColorImage().GetPixel(1, 0).R);
     }
 }

@@ -27,6 +27,7 @@ public class ImageList80Tests
         var list = new ImageList80();
         list.setList(null);
         Assert.False(list.getStatus());
+        Assert.False(list.Clone().getStatus());
         Assert.Equal("Please Specify The search Directory!", list.getFirst());
         Assert.Equal("Please Specify The search Directory!", list.getNext());
         Assert.Equal("Please Specify The search Directory!", list.getPrevious());

@@ -49,6 +49,8 @@ public class PolyApplet63Tests : System.IDisposable
         p.setTrainFile(F("bad.txt", "* seven digits for N = 8 *\n8\n1100010\n"));
         Assert.False(p.testInput());
         Assert.Contains("Training File Format error!", rtb.Text);
+        p.setTrainFile(F("big.txt", "* an N past the int range *\n99999999999\n1100010\n"));
+        Assert.False(p.testInput());
         Assert.False(p.train());
         Assert.Contains("Command Training Fails", rtb.Text);
     }
@@ -221,5 +223,13 @@ public class PolyApplet63Tests : System.IDisposable
         Assert.False(p.setSymmetry(7));
         Assert.Contains("Invalid symmetry option!", rtb.Text);
         Assert.Equal(0, p.getSymmetry());
+
+        // symmetry 0 turns a set symmetry off; deleted dimensions must be set again
+        Assert.True(p.setSymDimension(0, 7, 8, -1));
+        Assert.True(p.setSymmetry(1));
+        p.setSymmetry(0);
+        Assert.Equal(0, p.getSymmetry());
+        p.deleteSymDimension();
+        Assert.False(p.setSymmetry(1));
     }
 }

@@ -70,6 +70,12 @@ public class PolyApplet80Tests
         Assert.True(p.train(Grid(0, 0, "99", "90")));
         Results_1N r = p.match11(Grid(0, 0, "99", "09")); // a quarter turn clockwise
         Assert.Equal("90", r.getR(0));
+
+        // symmetry 0 turns it off; deleted dimensions must be set again
+        Assert.True(p.setSymmetry(0));
+        Assert.Equal(0, p.getSymmetry());
+        p.deleteSymDimension();
+        Assert.False(p.setSymmetry(1));
     }
 
     [Fact]

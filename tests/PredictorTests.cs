@@ -122,6 +122,20 @@ public class PredictorTests : System.IDisposable
     }
 
     [Fact]
+    public void EmptyValuesAfterTheFirstRowStayOutOfTheRangesAndTheCodes()
+    {
+        p.PredictorTrainName = F("gap.txt", Linear.Replace("3 30\r\n1 10", "3 30\r\n-9999 10"));
+        Assert.True(p.predictorBinaryLinearPlusReal_Train());
+        Assert.Equal(1.0, p.y.getMin()[0]);
+
+        // exp: the change after an empty value is taken from 1; the neural list codes the empty value as empty
+        p.PredictorTrainName = F("gapexp.txt", Exp.Replace("\r\n6 60", "\r\n-9999 60"));
+        Assert.True(p.predictorBinaryExpPlus_Train());
+        Assert.Equal(new[] { 0.5, 8 }, new[] { p.y.getMin()[0], p.y.getMax()[0] });
+        Assert.Contains(p.y.predictorEncodeBinaryExpList_Neural(p.y.getMax(), p.y.getMin(), 1), s => s.StartsWith("0000000000 "));
+    }
+
+    [Fact]
     public void PolyCodesDecodeToTheBinOfTheValue()
     {
         Assert.True(p.y.predictorEncodePolyLinear());
