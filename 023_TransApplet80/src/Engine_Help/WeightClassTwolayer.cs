@@ -1,7 +1,7 @@
 namespace Engine_Help
 {
-    // The weight rule of the two-layer matcher: the net's (peldador7467)
-    internal class WeightClassTwolayer : Peldador.PolyApplet63.peldador7467
+    // The weight rule of the two-layer matcher: the net's (WeightRule)
+    internal class WeightClassTwolayer : Peldador.PolyApplet63.WeightRule
     {
     }
 }

@@ -7,7 +7,7 @@ namespace Peldador.TransApplet80.ImageSignaturList80
     /// <summary>
     /// ImageSignatureList: the signatures of a library, M attributes each,
     /// walked with a cursor (Reset, Advance, AdvanceN, EndOfList, CurrentItem)
-    /// in the way of peldador3679Seg.  InsertAfter appends a copy.
+    /// in the way of IntList.  InsertAfter appends a copy.
     ///
     /// Trans Applet 8.0 Engine
     /// </summary>

@@ -3,9 +3,9 @@ using Peldador.TransApplet80.NeuralNetInterface80;
 
 namespace Peldador.TransApplet80.PolyAppletBus80
 {
-    // The global data of PolyApplet80: the Seg net's (peldador8429Seg) and the
+    // The global data of PolyApplet80: the Seg net's (NeuralNetParametersSeg) and the
     // settings of the two-layer matcher; N 10000 on 100 x 100 neurons, sensitivity 50
-    public class GlobalData : peldador8429Seg
+    public class GlobalData : NeuralNetParametersSeg
     {
         public int blurringType;
         public int blurring2;

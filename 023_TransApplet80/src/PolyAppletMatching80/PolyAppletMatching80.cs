@@ -53,7 +53,7 @@ namespace Peldador.TransApplet80.PolyAppletMatching80
             return r;
         }
 
-        // as peldador6349Seg: whether an input of a active neurons can meet the stored vectors
+        // as PolyApplet63KernelSeg: whether an input of a active neurons can meet the stored vectors
         public bool minRequirement(int a)
         {
             return (int)(a * (1.0 + gd.blurring / 100.0)) >= gd.minimumPixels;

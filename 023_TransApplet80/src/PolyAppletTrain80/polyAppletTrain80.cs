@@ -5,20 +5,20 @@ namespace Peldador.TransApplet80.PolyAppletTrain80
 {
     using Helper80 = Peldador.TransApplet80.Helper80.Helper80;
 
-    // The training of PolyApplet80: the Seg net's installer (peldador9854Seg) with the
+    // The training of PolyApplet80: the Seg net's installer (TrainHandlerSeg) with the
     // symmetry set on the global data; a vector is N digits, '1'..'9' active
     public class polyAppletTrain80
     {
         private Helper80 h80;
         private GlobalData gd;
-        private peldador9854Seg trn;
+        private TrainHandlerSeg trn;
         private bool trained;
 
         public polyAppletTrain80(Helper80 h80a, GlobalData gda)
         {
             h80 = h80a;
             gd = gda;
-            trn = new peldador9854Seg(gd);
+            trn = new TrainHandlerSeg(gd);
         }
 
         public bool isTrained()

@@ -6,12 +6,12 @@ namespace Peldador.PolyApplet63
 	public class PolyApplet63:I_PolyApplet63
 	{
 		public RichTextBox display ;   
-		public peldador6349 abm  ;
+		public PolyApplet63Kernel abm  ;
 		public abmExample example = new abmExample();
 		public PolyApplet63(RichTextBox display1)
 		{
 			display = display1;
-			abm = new peldador6349(display1);
+			abm = new PolyApplet63Kernel(display1);
 		}
 		
 

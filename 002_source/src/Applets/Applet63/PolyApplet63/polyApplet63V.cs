@@ -4,18 +4,18 @@ using System.IO;
 
 namespace Peldador.PolyApplet63
 {
-    class peldador1123Seg
+    class RecognitionEngineSeg
     {
-        private peldador8429Seg gd;
-        private peldador7467Seg wt;
+        private NeuralNetParametersSeg gd;
+        private WeightRuleSeg wt;
         public int start, Length, count;
 
         private int NumVar, Numlines;
 
-        public peldador1123Seg(peldador8429Seg gd)
+        public RecognitionEngineSeg(NeuralNetParametersSeg gd)
         {
             this.gd = gd;
-            wt = new peldador7467Seg();
+            wt = new WeightRuleSeg();
         }
         private void error(String errorMsg)
         {

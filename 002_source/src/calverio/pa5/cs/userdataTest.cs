@@ -4,11 +4,11 @@ using System.IO;
 
 namespace Peldador.PolyApplet63
 {
-    class peldador2319Seg
+    class UserDataTestSeg
     {
-        private peldador8429Seg gd;
+        private NeuralNetParametersSeg gd;
 
-        public peldador2319Seg(peldador8429Seg gd)
+        public UserDataTestSeg(NeuralNetParametersSeg gd)
         {
             this.gd = gd;
         }

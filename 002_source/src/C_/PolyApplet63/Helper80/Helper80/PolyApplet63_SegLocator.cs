@@ -6,7 +6,7 @@ namespace Peldador.PolyApplet63
     public class PolyApplet63_SegLocator : I_PolyApplet63
     {
         public RichTextBox display;
-        public peldador6349Seg abm;
+        public PolyApplet63KernelSeg abm;
 
         public static int SymxTranslation1D = 1;
         public static int SymxScaling1D = 2;
@@ -20,7 +20,7 @@ namespace Peldador.PolyApplet63
         public PolyApplet63_SegLocator(RichTextBox display1)
         {
             display = display1;
-            abm = new peldador6349Seg(display1);
+            abm = new PolyApplet63KernelSeg(display1);
         }
 
 

@@ -11,7 +11,7 @@ namespace Peldador.PolyApplet63
     ///
     ///     allowed = sensitivity * N / 200
     ///
-    /// (sensitivity * 50 for N = 10000, as peldador8429.weightGap gives).  A
+    /// (sensitivity * 50 for N = 10000, as NeuralNetParameters.weightGap gives).  A
     /// pattern without neurons (j = 0), one larger than the input, or one whose
     /// gap is above the allowed gap weighs 0: it is rejected.  Otherwise
     ///
@@ -24,7 +24,7 @@ namespace Peldador.PolyApplet63
     /// getSensitivity(ones, j, sensitivity, N) is the lowest sensitivity at
     /// which the weight is still above 0; 101 when there is none.
     /// </summary>
-    internal class peldador7467
+    internal class WeightRule
     {
         public long weight(int ones, int j, int sensitivity, int N)
         {

@@ -7,7 +7,7 @@ using System.Diagnostics;
 
 namespace Peldador.PolyApplet63
 {
-    public class peldador6349
+    public class PolyApplet63Kernel
     {
         public const int SymxTranslation1D = 1;
         public const int SymyTranslation1D = 1;
@@ -28,35 +28,35 @@ namespace Peldador.PolyApplet63
         private const int SecurityRetrieval = 1347428097;
         private const int SecurityLocal = 1579864443;
         public RichTextBox display;
-        public peldador8429 gd;
-        private peldador9854 trnh;
-        private peldador2319 tu;
-        private peldador6463 rh;
+        public NeuralNetParameters gd;
+        private TrainHandler trnh;
+        private UserDataTest tu;
+        private RecognitionHandler rh;
         internal bool status;
         private bool symStatus;
         private Helper80 h80;
         private string abmMessage = "";
         public abmExample example = new abmExample();
 
-        public peldador6349(RichTextBox d)
+        public PolyApplet63Kernel(RichTextBox d)
         {
             this.display = d;
             this.h80 = new Helper80(d);
-            this.gd = new peldador8429(display);
-            this.trnh = new peldador9854(this.gd);
-            this.tu = new peldador2319(this.gd);
-            this.rh = new peldador6463(this.gd);
+            this.gd = new NeuralNetParameters(display);
+            this.trnh = new TrainHandler(this.gd);
+            this.tu = new UserDataTest(this.gd);
+            this.rh = new RecognitionHandler(this.gd);
             this.gd.N = this.gd.neuralH * this.gd.neuralW;
         }
 
-        public peldador6349()
+        public PolyApplet63Kernel()
         {
             this.display = new RichTextBox();
             this.h80 = new Helper80(display);
-            this.gd = new peldador8429(display);
-            this.trnh = new peldador9854(this.gd);
-            this.tu = new peldador2319(this.gd);
-            this.rh = new peldador6463(this.gd);
+            this.gd = new NeuralNetParameters(display);
+            this.trnh = new TrainHandler(this.gd);
+            this.tu = new UserDataTest(this.gd);
+            this.rh = new RecognitionHandler(this.gd);
             this.gd.N = this.gd.neuralH * this.gd.neuralW;
         }
 

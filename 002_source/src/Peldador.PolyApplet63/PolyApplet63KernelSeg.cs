@@ -7,7 +7,7 @@ namespace Peldador.PolyApplet63
 	using System.Runtime.CompilerServices;
 	using Peldador.TransApplet80.NeuralNetInterface80;
 
-	public class peldador6349Seg
+	public class PolyApplet63KernelSeg
 	{
 		public const int SymxTranslation1D = 1;
 		public const int SymyTranslation1D = 1;
@@ -29,10 +29,10 @@ namespace Peldador.PolyApplet63
 		private const int SecurityLocal = 1579864443;
 
 		public RichTextBox display;
-		public peldador8429Seg gd;
-		private peldador9854Seg trnh;
-		private peldador2319Seg tu;
-		private peldador6463Seg rh;
+		public NeuralNetParametersSeg gd;
+		private TrainHandlerSeg trnh;
+		private UserDataTestSeg tu;
+		private RecognitionHandlerSeg rh;
 		private string abmMessage = "";
 		/**
 		 * trainning status: true, train was successful
@@ -42,23 +42,23 @@ namespace Peldador.PolyApplet63
 		private bool symStatus;
 		public abmExample example = new abmExample();
 
-		public peldador6349Seg(RichTextBox d)
+		public PolyApplet63KernelSeg(RichTextBox d)
 		{
 			this.display = d;
-			gd = new peldador8429Seg(this.display);
-			trnh = new peldador9854Seg(gd);
-			tu = new peldador2319Seg(gd);
-			rh = new peldador6463Seg(gd);
+			gd = new NeuralNetParametersSeg(this.display);
+			trnh = new TrainHandlerSeg(gd);
+			tu = new UserDataTestSeg(gd);
+			rh = new RecognitionHandlerSeg(gd);
 			gd.N = gd.neuralH * gd.neuralW;
 		}
 
-		public peldador6349Seg()
+		public PolyApplet63KernelSeg()
 		{
 			this.display = new RichTextBox();
-			gd = new peldador8429Seg(this.display);
-			trnh = new peldador9854Seg(gd);
-			tu = new peldador2319Seg(gd);
-			rh = new peldador6463Seg(gd);
+			gd = new NeuralNetParametersSeg(this.display);
+			trnh = new TrainHandlerSeg(gd);
+			tu = new UserDataTestSeg(gd);
+			rh = new RecognitionHandlerSeg(gd);
 			gd.N = gd.neuralH * gd.neuralW;
 		}
 

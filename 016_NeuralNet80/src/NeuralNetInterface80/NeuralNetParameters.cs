@@ -5,7 +5,7 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 
-    public class peldador8429
+    public class NeuralNetParameters
 	{
 	   public const int EOL = 65000; 
 	   public const int EOL0 = 6;
@@ -43,8 +43,8 @@ using System.IO;
 	   public int MAXELEMENTS=1000;
 	   public int MAXCLASS = 31;
 	   public int bm_SymStart = -1;
-	   internal peldador3679Seg bm_order;
-	   internal peldador3679Seg bm_index;
+	   internal IntList bm_order;
+	   internal IntList bm_index;
 	   public int maximumPixels = 0;
 	   public int bm_SymEnd = -1;
  
@@ -53,8 +53,8 @@ using System.IO;
 		public int smallTranSegmentx1;
 		public int smallTranSegmenty1;
 		public int smallTranSegmentXstart;
-		internal peldador3679Seg[] bm_order1;
-		internal peldador3679Seg[] bm_index1;
+		internal IntList[] bm_order1;
+		internal IntList[] bm_index1;
 		public int[] minimumPixels1;
 		public int[] maximumPixels1;
 		public int[] smallTranSegmentx0_1;
@@ -118,13 +118,13 @@ using System.IO;
 
 
 
-	    public peldador8429(RichTextBox display)
+	    public NeuralNetParameters(RichTextBox display)
 	    {
 	        this.display = display; 
-	       bm_order = new peldador3679Seg();
-	       bm_index = new peldador3679Seg();
-	       bm_order1 = new peldador3679Seg[MAXCLASS];
-	       bm_index1= new peldador3679Seg[MAXCLASS];
+	       bm_order = new IntList();
+	       bm_index = new IntList();
+	       bm_order1 = new IntList[MAXCLASS];
+	       bm_index1= new IntList[MAXCLASS];
 	       minimumPixels1 = new int[MAXCLASS];
 		   maximumPixels1 = new int[MAXCLASS];
 		   smallTranSegmentx0_1 = new int[MAXCLASS];
@@ -147,8 +147,8 @@ using System.IO;
 		 smallTranSegmenty1_1[x] = smallTranSegmenty1;
 		 smallTranSegmentXstart_1[x] = smallTranSegmentXstart;
 
-		 bm_order = new peldador3679Seg();
-		 bm_index = new peldador3679Seg();	 
+		 bm_order = new IntList();
+		 bm_index = new IntList();	 
 		}
 
 		public void assign1Pass(int x)
@@ -204,7 +204,7 @@ using System.IO;
 	  int b = N;
 
 	  bm_order.Reset();
-	  while (bm_order.CurrentItem() != peldador8429.EOL)
+	  while (bm_order.CurrentItem() != NeuralNetParameters.EOL)
 	  {
 	    a = bm_order.CurrentItem();
 	    if (b > a)
@@ -257,7 +257,7 @@ using System.IO;
 	   int b = 0;
 
 	   bm_order.Reset();
-	   while (bm_order.CurrentItem() != peldador8429.EOL)
+	   while (bm_order.CurrentItem() != NeuralNetParameters.EOL)
 	   {
 	     a = bm_order.CurrentItem();
 	     if (b < a)

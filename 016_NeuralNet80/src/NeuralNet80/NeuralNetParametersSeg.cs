@@ -9,7 +9,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
     /// subsystem 1 for PolyNeural Network. This module contains all the training, exmination, cross validation and testing
     /// predictions.
     /// </summary>
-    public class peldador8429Seg
+    public class NeuralNetParametersSeg
     {
         /// <summary>
         /// To signal the end of an event.
@@ -149,17 +149,17 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
         /// <summary>
         /// Segmented file order.
         /// </summary>
-        internal peldador3679Seg bm_order;
+        internal IntList bm_order;
 
         /// <summary>
         /// Segmented file Index.
         /// </summary>
-        internal peldador3679Seg bm_index;
+        internal IntList bm_index;
 
         /// <summary>
         /// Segmented file auxiliary.
         /// </summary>
-        internal peldador3679Seg bm_aux;
+        internal IntList bm_aux;
 
         /// <summary>
         /// VIT segment in NN, x starting point.
@@ -189,8 +189,8 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
         public int minimumPixels, maximumPixels, smallTranSegmentx0, smallTranSegmenty0;
         public int smallTranSegmentx1, smallTranSegmenty1, smallTranSegmentXstart;
 
-        internal peldador3679Seg[] bm_order1;
-        internal peldador3679Seg[] bm_index1;
+        internal IntList[] bm_order1;
+        internal IntList[] bm_index1;
 
         public int[] minimumPixels1;
         public int[] maximumPixels1;
@@ -315,14 +315,14 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
         public int advisorSensitivitySum;
         public int advisorSensitivityCount;
 
-        public peldador8429Seg(RichTextBox display)
+        public NeuralNetParametersSeg(RichTextBox display)
         {
             this.display = display;
-            bm_order = new peldador3679Seg();
-            bm_index = new peldador3679Seg();
-            bm_aux = new peldador3679Seg();
-            bm_order1 = new peldador3679Seg[MAXCLASS];
-            bm_index1 = new peldador3679Seg[MAXCLASS];
+            bm_order = new IntList();
+            bm_index = new IntList();
+            bm_aux = new IntList();
+            bm_order1 = new IntList[MAXCLASS];
+            bm_index1 = new IntList[MAXCLASS];
             minimumPixels1 = new int[MAXCLASS];
             maximumPixels1 = new int[MAXCLASS];
 
@@ -344,8 +344,8 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
             smallTranSegmentx1_1[x] = smallTranSegmentx1;
             smallTranSegmenty1_1[x] = smallTranSegmenty1;
             smallTranSegmentXstart_1[x] = smallTranSegmentXstart;
-            bm_order = new peldador3679Seg();
-            bm_index = new peldador3679Seg();
+            bm_order = new IntList();
+            bm_index = new IntList();
 
         }
 

@@ -6,18 +6,18 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
     /// <summary>
     /// Symmetry computations on the neural network pixel arrays.
     /// </summary>
-    internal class peldador5378
+    internal class SymmetryGeometry
     {
         /// <summary>
         /// Peldador neural network instance.
         /// </summary>
-        peldador8429 gd;
+        NeuralNetParameters gd;
 
         /// <summary>
         /// Constructor for the Peldador NN instance.
         /// </summary>
         /// <param name="gd">The NN instance.</param>
-        public peldador5378(peldador8429 gd)
+        public SymmetryGeometry(NeuralNetParameters gd)
         {
             this.gd = gd;
         }

@@ -3,7 +3,7 @@ using System.IO;
 using Peldador.TransApplet80.NeuralNetInterface80;
 namespace Peldador.PolyApplet63
 {
-	internal class peldador9854
+	internal class TrainHandler
 	{
 		public const int SymxTranslation1D = 1;
 		public const int SymxScaling1D = 2;
@@ -11,16 +11,16 @@ namespace Peldador.PolyApplet63
 		public const int SymxyScaling2D = 4;
 		public const int SymzRotate2D = 5;
 		public const int SymzRotatexyScaling2D = 6;
-		private peldador8429 gd;
-		private peldador4731 trn;
-		private peldador3972 sh;
-		private peldador2319 tu;
-		public peldador9854(peldador8429 gd)
+		private NeuralNetParameters gd;
+		private TrainFileReader trn;
+		private SymmetryTrainer sh;
+		private UserDataTest tu;
+		public TrainHandler(NeuralNetParameters gd)
 		{
 			this.gd = gd;
-			this.trn = new peldador4731(gd);
-			this.tu = new peldador2319(gd);
-			this.sh = new peldador3972(gd);
+			this.trn = new TrainFileReader(gd);
+			this.tu = new UserDataTest(gd);
+			this.sh = new SymmetryTrainer(gd);
 		}
 		public void SymmetryTrain(int iSym, int sum, char[] position)
 		{

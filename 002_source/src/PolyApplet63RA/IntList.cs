@@ -3,7 +3,7 @@ namespace Peldador.PolyApplet63
     /// <summary>
     /// Deques using native int data type, using segments
     /// </summary>
-    class peldador3679Seg
+    class IntList
     {
         private const int Max_frame = 10000;
         private const int limit = 15000;
@@ -14,7 +14,7 @@ namespace Peldador.PolyApplet63
         private int offset;
         private int pages;
 
-        public peldador3679Seg()
+        public IntList()
         {
             data = new int[Max_frame][];
             while (data == null)

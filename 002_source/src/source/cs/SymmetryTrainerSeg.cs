@@ -3,28 +3,28 @@ using Peldador.TransApplet80.NeuralNetInterface80;
 namespace Peldador.PolyApplet63
 {
     /// <summary>
-    /// Symmetry training of the Seg stack: the copies of peldador3972, made on a
-    /// peldador8429 that is given the block of the Seg global data before each
-    /// vector, and installed by peldador4731Seg, which also writes the place
+    /// Symmetry training of the Seg stack: the copies of SymmetryTrainer, made on a
+    /// NeuralNetParameters that is given the block of the Seg global data before each
+    /// vector, and installed by TrainFileReaderSeg, which also writes the place
     /// and the angle of each copy to gd.bm_aux.
     /// </summary>
-    internal class peldador3972Seg : peldador3972
+    internal class SymmetryTrainerSeg : SymmetryTrainer
     {
-        private peldador8429Seg gd;
-        private peldador8429 block;
-        private peldador4731Seg trn;
+        private NeuralNetParametersSeg gd;
+        private NeuralNetParameters block;
+        private TrainFileReaderSeg trn;
 
-        public peldador3972Seg(peldador8429Seg gd)
-            : this(gd, new peldador8429(gd.display))
+        public SymmetryTrainerSeg(NeuralNetParametersSeg gd)
+            : this(gd, new NeuralNetParameters(gd.display))
         {
         }
 
-        private peldador3972Seg(peldador8429Seg gd, peldador8429 block)
+        private SymmetryTrainerSeg(NeuralNetParametersSeg gd, NeuralNetParameters block)
             : base(block)
         {
             this.gd = gd;
             this.block = block;
-            this.trn = new peldador4731Seg(gd);
+            this.trn = new TrainFileReaderSeg(gd);
         }
 
         protected override void begin()

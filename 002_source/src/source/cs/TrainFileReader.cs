@@ -5,11 +5,11 @@ using Peldador.TransApplet80.NeuralNetInterface80;
 namespace Peldador.PolyApplet63
 {
 
-internal class peldador4731
+internal class TrainFileReader
 {
-  private peldador8429 gd;
+  private NeuralNetParameters gd;
 
-  public peldador4731(peldador8429 gd)
+  public TrainFileReader(NeuralNetParameters gd)
   {
     this.gd = gd;
   }

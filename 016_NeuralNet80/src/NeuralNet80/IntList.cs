@@ -5,7 +5,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
     /// store the temporary data. In Peldador neural net, segmented files are used
     /// to allow the unlimited amount of data, instead of limited 2GB data in one file.
     /// </summary>
-    internal class peldador3679Seg
+    internal class IntList
     {
         /// <summary>
         /// The stream element size.
@@ -50,7 +50,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
         /// <summary>
         /// The constructor of the segmented file.
         /// </summary>
-        public peldador3679Seg()
+        public IntList()
         {
             data = new int[Max_frame][];              // max_frame
             while (data == null)

@@ -5,17 +5,17 @@ using Peldador.TransApplet80.NeuralNetInterface80;
 namespace Peldador.PolyApplet63
 {
     /// <summary> Recognition Algorithm</summary>
-    class peldador6463
+    class RecognitionHandler
     {
-        private peldador8429 gd;
-        private peldador1123 MyRecognition;
-        private peldador2319 tu;
+        private NeuralNetParameters gd;
+        private RecognitionEngine MyRecognition;
+        private UserDataTest tu;
 
-        public peldador6463(peldador8429 gd)
+        public RecognitionHandler(NeuralNetParameters gd)
         {
             this.gd = gd;
-            this.MyRecognition = new peldador1123(gd);
-            this.tu = new peldador2319(gd);
+            this.MyRecognition = new RecognitionEngine(gd);
+            this.tu = new UserDataTest(gd);
         }
 
         private void  error(System.String errorMsg)

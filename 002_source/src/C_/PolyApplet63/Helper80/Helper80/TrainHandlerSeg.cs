@@ -3,7 +3,7 @@ using Peldador.TransApplet80.NeuralNetInterface80;
 
 namespace Peldador.PolyApplet63
 {
-    class peldador9854Seg
+    class TrainHandlerSeg
     {
         public const int SymxTranslation1D = 1;
         public const int SymxScaling1D = 2;
@@ -11,17 +11,17 @@ namespace Peldador.PolyApplet63
         public const int SymxyScaling2D = 4;
         public const int SymzRotate2D = 5;
         public const int SymzRotatexyScaling2D = 6;
-        peldador8429Seg gd;
-        peldador4731Seg trn;
-        peldador3972Seg sh;
-        peldador2319Seg tu;
+        NeuralNetParametersSeg gd;
+        TrainFileReaderSeg trn;
+        SymmetryTrainerSeg sh;
+        UserDataTestSeg tu;
 
-        public  peldador9854Seg(peldador8429Seg gd)
+        public  TrainHandlerSeg(NeuralNetParametersSeg gd)
         {
             this.gd = gd;
-            this.trn = new peldador4731Seg(gd);
-            this.tu = new peldador2319Seg(gd);
-            this.sh = new peldador3972Seg(gd);
+            this.trn = new TrainFileReaderSeg(gd);
+            this.tu = new UserDataTestSeg(gd);
+            this.sh = new SymmetryTrainerSeg(gd);
         }
 
         public void SymmetryTrain(int iSym, int sum, char[] position)

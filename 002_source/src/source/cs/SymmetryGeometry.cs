@@ -2,11 +2,11 @@ using Peldador.TransApplet80.NeuralNetInterface80;
 namespace Peldador.PolyApplet63
 {
 // In-page symmetry computation
-internal class peldador5378
+internal class SymmetryGeometry
 {
-  private peldador8429 gd;
+  private NeuralNetParameters gd;
 
-  public peldador5378(peldador8429 gd)
+  public SymmetryGeometry(NeuralNetParameters gd)
   {
     this.gd = gd;
   }

@@ -1,16 +1,16 @@
 using Peldador.TransApplet80.NeuralNetInterface80;
 namespace Peldador.PolyApplet63
 {
-    internal class peldador1123
+    internal class RecognitionEngine
     {
-        private peldador8429 gd;
-        private peldador7467 wt;
+        private NeuralNetParameters gd;
+        private WeightRule wt;
         public int start, length, count;
         private int NumVar, Numlines;
-        public peldador1123(peldador8429 gd)
+        public RecognitionEngine(NeuralNetParameters gd)
         {
             this.gd = gd;
-            wt = new peldador7467();
+            wt = new WeightRule();
         }
         private void error(string errorMsg)
         {

@@ -3,16 +3,16 @@ using Peldador.TransApplet80.NeuralNetInterface80;
 using System.IO;
 namespace Peldador.PolyApplet63
 {
-	internal class peldador6463Seg
+	internal class RecognitionHandlerSeg
 	{
-		private peldador8429Seg gd;
-		private peldador1123Seg MyRecognition;
-		private peldador2319Seg tu;
-		public peldador6463Seg(peldador8429Seg gd)
+		private NeuralNetParametersSeg gd;
+		private RecognitionEngineSeg MyRecognition;
+		private UserDataTestSeg tu;
+		public RecognitionHandlerSeg(NeuralNetParametersSeg gd)
 		{
 			this.gd = gd;
-			this.MyRecognition = new peldador1123Seg(gd);
-			this.tu = new peldador2319Seg(gd);
+			this.MyRecognition = new RecognitionEngineSeg(gd);
+			this.tu = new UserDataTestSeg(gd);
 		}
 		private void error(string errorMsg)
 		{

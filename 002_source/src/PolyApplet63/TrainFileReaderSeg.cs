@@ -5,9 +5,9 @@ using System.Windows.Forms;
 
 namespace Peldador.PolyApplet63
 {
-	class peldador4731Seg
+	class TrainFileReaderSeg
 	{
-		public peldador4731Seg(peldador8429Seg gd)
+		public TrainFileReaderSeg(NeuralNetParametersSeg gd)
 		{
             
 			this.gd = gd;
@@ -122,7 +122,7 @@ namespace Peldador.PolyApplet63
 			InstallVector(sum, position, 0);
 		}
 
-		// gd.bm_aux gets the place of the vector, read back by peldador1123Seg:
+		// gd.bm_aux gets the place of the vector, read back by RecognitionEngineSeg:
 		// x start, y start, x length and y length of its active neurons (in the
 		// symmetry block when one is set, else on the neuralW grid), and the angle
 		public void InstallVector(int sum, char[] position, int angle)
@@ -185,7 +185,7 @@ namespace Peldador.PolyApplet63
 
 		}
 
-        private peldador8429Seg gd;
+        private NeuralNetParametersSeg gd;
 
 		private void error(string errorMsg)
 		{

@@ -4,11 +4,11 @@ using Peldador.TransApplet80.NeuralNetInterface80;
 
 namespace Peldador.PolyApplet63
 {
-	class peldador2319
+	class UserDataTest
 	{
-		private peldador8429 gd;
+		private NeuralNetParameters gd;
 
-		public peldador2319(peldador8429 gd)
+		public UserDataTest(NeuralNetParameters gd)
 		{
 			this.gd = gd;
 		}
