@@ -467,7 +467,7 @@ namespace Peldador.PolyApplet63
 		public bool minRequirement(int a)
 		{
 			double o1;
-			o1 = (Double)a * (1.0 + gd.blurring / 100.0);
+			o1 = a * (1.0 + gd.blurring / 100.0);
 			if ((int)o1 >= gd.minimumPixels)
 				return true;
 			else
@@ -491,7 +491,7 @@ namespace Peldador.PolyApplet63
 
 			o2 = gd.weightGap(gd.sensitivity, gd.neuralH * gd.neuralW);
 
-			o1 = (Double)a * (1.0 - gd.blurring / 100.0);
+			o1 = a * (1.0 - gd.blurring / 100.0);
 			if ((int)o1 <= gd.maximumPixels + o2)
 				return true;
 			else

@@ -299,12 +299,12 @@ namespace Peldador.PolyApplet63
             sumA = 0;
             for (i = 0; i < NElement; i++)
             {
-                sumA = sumA + (int)A[i];
+                sumA = sumA + A[i];
             }
             sumB = 0;
             for (i = 0; i < NElement; i++)
             {
-                sumB = sumB + (int)B[i];
+                sumB = sumB + B[i];
             }
             sumError = System.Math.Abs(sumA - sumB);
             averageError = sumError / NElement;
@@ -317,7 +317,7 @@ namespace Peldador.PolyApplet63
                         B[i] = (char)(B[i] + averageError);
                         if (B[i] > '9')
                         {
-                            B[i] = (char)'9';
+                            B[i] = '9';
                         }
                     }
                 }
@@ -328,7 +328,7 @@ namespace Peldador.PolyApplet63
                         A[i] = (char)(A[i] + averageError);
                         if (A[i] > '9')
                         {
-                            A[i] = (char)'9';
+                            A[i] = '9';
                         }
                     }
                 }
@@ -412,7 +412,7 @@ namespace Peldador.PolyApplet63
             {
                 resultsB[i1] = 0;
             }
-            possibility[start] = (char)'0';
+            possibility[start] = '0';
             char[] UserDistPtr = new char[gd.n1 * gd.m1];
             try
             {
@@ -541,7 +541,7 @@ namespace Peldador.PolyApplet63
                         i = gd.bm_index.CurrentItem();
                         if (i >= start && i < start + length)
                         {
-                            possibility[i] = (char)'1';
+                            possibility[i] = '1';
                         }
                         else if (possibility[i] >= '1')
                         {
@@ -561,7 +561,7 @@ namespace Peldador.PolyApplet63
                     int Hits = ones - 1;
                     for (int sumi = start; sumi < start + length; sumi++)
                     {
-                        Hits += (int)possibility[sumi] - '0';
+                        Hits += possibility[sumi] - '0';
                     }
                     sum = wt.weight(Hits, j, sensitivity, gd.N);
                     i = matchtwovector(start, length, possibility, UserDistPtr);
@@ -572,7 +572,7 @@ namespace Peldador.PolyApplet63
                 }
                 for (i = start; i < start + length; i++)
                 {
-                    possibility[i] = (char)'0';
+                    possibility[i] = '0';
                 }
             }
             try
@@ -715,7 +715,7 @@ namespace Peldador.PolyApplet63
                 gd.bm_order.Advance();
                 for (i = 0; i < j; i++)
                 {
-                    Pos[i] = LkPos[i] = (char)'0';
+                    Pos[i] = LkPos[i] = '0';
                 }
                 i = 0;
                 k = 0;
@@ -791,7 +791,7 @@ namespace Peldador.PolyApplet63
                 gd.bm_order.Advance();
                 for (i = 0; i < j; i++)
                 {
-                    Pos[i] = LkPos[i] = (char)'0';
+                    Pos[i] = LkPos[i] = '0';
                 }
                 i = 0;
                 k = 0;
@@ -1010,7 +1010,7 @@ namespace Peldador.PolyApplet63
                 gd.bm_order.Advance();
                 for (i = 0; i < j; i++)
                 {
-                    Pos[i] = LkPos[i] = (char)'0';
+                    Pos[i] = LkPos[i] = '0';
                 }
                 i = 0;
                 k = 0;
@@ -1138,7 +1138,7 @@ namespace Peldador.PolyApplet63
             }
             char[] Pos = new char[65000];
             char[] LkPos = new char[65000];
-            possibility[start] = (char)'0';
+            possibility[start] = '0';
             char[] UserDistPtr = new char[gd.n1 * gd.m1];
             try
             {
@@ -1255,7 +1255,7 @@ namespace Peldador.PolyApplet63
                 gd.bm_order.Advance();
                 for (k = 0; k < j; k++)
                 {
-                    Pos[k] = LkPos[k] = (char)'0';
+                    Pos[k] = LkPos[k] = '0';
                 }
                 k = 0;
                 i = 0;
@@ -1320,7 +1320,7 @@ namespace Peldador.PolyApplet63
                 }
                 for (i = start; i < start + length; i++)
                 {
-                    possibility[i] = (char)'0';
+                    possibility[i] = '0';
                 }
             }
             try
@@ -1680,7 +1680,7 @@ namespace Peldador.PolyApplet63
             {
                 results[i1] = 0;
             }
-            possibility[start] = (char)'0';
+            possibility[start] = '0';
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
@@ -1742,9 +1742,9 @@ namespace Peldador.PolyApplet63
             {
                 for (l = start; l < start + length; l++)
                 {
-                    possibility[l] = (char)'0';
+                    possibility[l] = '0';
                 }
-                possibility[i1] = (char)'1';
+                possibility[i1] = '1';
                 sum = results[i1];
                 VectorPrint(oldsum, sum, possibility);
                 if (sum > oldsum)
@@ -1782,7 +1782,7 @@ namespace Peldador.PolyApplet63
             }
             for (l = start; l < start + length; l++)
             {
-                possibility[l] = (char)'0';
+                possibility[l] = '0';
             }
             count = 0;
             oldsum = 0;
@@ -1803,7 +1803,7 @@ namespace Peldador.PolyApplet63
             if (MaxIndex >= start && MaxIndex < start + length)
             {
                 sum = oldsum;
-                possibility[MaxIndex] = (char)'1';
+                possibility[MaxIndex] = '1';
             }
             else
             {
@@ -1825,7 +1825,7 @@ namespace Peldador.PolyApplet63
             {
                 results[i1] = 0;
             }
-            possibility[start] = (char)'0';
+            possibility[start] = '0';
             char[] Pos = new char[65000];
             char[] LkPos = new char[65000];
             gd.bm_order.Reset();
@@ -1838,7 +1838,7 @@ namespace Peldador.PolyApplet63
                 gd.bm_order.Advance();
                 for (k = 0; k < j; k++)
                 {
-                    Pos[k] = LkPos[k] = (char)'0';
+                    Pos[k] = LkPos[k] = '0';
                 }
                 k = 0; i = 0;
                 if (ones < j)
@@ -1904,9 +1904,9 @@ namespace Peldador.PolyApplet63
             {
                 for (l = start; l < start + length; l++)
                 {
-                    possibility[l] = (char)'0';
+                    possibility[l] = '0';
                 }
-                possibility[i1] = (char)'1';
+                possibility[i1] = '1';
                 sum = results[i1];
                 VectorPrint(oldsum, sum, possibility);
                 if (sum > oldsum)
@@ -1944,7 +1944,7 @@ namespace Peldador.PolyApplet63
             }
             for (l = start; l < start + length; l++)
             {
-                possibility[l] = (char)'0';
+                possibility[l] = '0';
             }
             count = 0;
             oldsum = 0;
@@ -1965,7 +1965,7 @@ namespace Peldador.PolyApplet63
             if (MaxIndex >= start && MaxIndex < start + length)
             {
                 sum = oldsum;
-                possibility[MaxIndex] = (char)'1';
+                possibility[MaxIndex] = '1';
             }
             else
             {
@@ -1987,7 +1987,7 @@ namespace Peldador.PolyApplet63
             {
                 results[i1] = 0;
             }
-            possibility[start] = (char)'0';
+            possibility[start] = '0';
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
@@ -2048,9 +2048,9 @@ namespace Peldador.PolyApplet63
             {
                 for (l = start; l < start + length; l++)
                 {
-                    possibility[l] = (char)'0';
+                    possibility[l] = '0';
                 }
-                possibility[i1] = (char)'1';
+                possibility[i1] = '1';
                 sum = results[i1];
                 VectorPrint(oldsum, sum, possibility);
                 if (sum > oldsum)
@@ -2100,7 +2100,7 @@ namespace Peldador.PolyApplet63
             }
             for (l = start; l < start + length; l++)
             {
-                possibility[l] = (char)'0';
+                possibility[l] = '0';
             }
             count = 0;
             oldsum = 0;
@@ -2121,7 +2121,7 @@ namespace Peldador.PolyApplet63
             if (MaxIndex >= start && MaxIndex < start + length)
             {
                 sum = oldsum;
-                possibility[MaxIndex] = (char)'1';
+                possibility[MaxIndex] = '1';
             }
             return sum;
         }
@@ -2139,7 +2139,7 @@ namespace Peldador.PolyApplet63
             {
                 results[i1] = 0;
             }
-            possibility[start] = (char)'0';
+            possibility[start] = '0';
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
@@ -2214,7 +2214,7 @@ namespace Peldador.PolyApplet63
             if (MaxIndex >= start && MaxIndex < start + length)
             {
                 sum = oldsum;
-                possibility[MaxIndex] = (char)'1';
+                possibility[MaxIndex] = '1';
             }
             else
             {
@@ -2236,7 +2236,7 @@ namespace Peldador.PolyApplet63
             {
                 results[i1] = 0;
             }
-            possibility[start] = (char)'0';
+            possibility[start] = '0';
             char[] Pos = new char[65000];
             char[] LkPos = new char[65000];
             gd.bm_order.Reset();
@@ -2249,7 +2249,7 @@ namespace Peldador.PolyApplet63
                 gd.bm_order.Advance();
                 for (k = 0; k < j; k++)
                 {
-                    Pos[k] = LkPos[k] = (char)'0';
+                    Pos[k] = LkPos[k] = '0';
                 }
                 k = 0; i = 0;
                 if (ones < j)
@@ -2329,7 +2329,7 @@ namespace Peldador.PolyApplet63
             if (MaxIndex >= start && MaxIndex < start + length)
             {
                 sum = oldsum;
-                possibility[MaxIndex] = (char)'1';
+                possibility[MaxIndex] = '1';
             }
             else
             {
@@ -2366,9 +2366,9 @@ namespace Peldador.PolyApplet63
             int n = 0;
             for (k = start; k < start + length; k++)
             {
-                possibility[k] = (char)'0';
+                possibility[k] = '0';
             }
-            possibility[i] = (char)'1';
+            possibility[i] = '1';
             for (k = 0; k < gd.N; k++)
             {
                 if (possibility[k] >= '1')
@@ -2405,9 +2405,9 @@ namespace Peldador.PolyApplet63
             int n = 0;
             for (k = start; k < start + length; k++)
             {
-                possibility[k] = (char)'0';
+                possibility[k] = '0';
             }
-            possibility[i] = possibility[j] = (char)'1';
+            possibility[i] = possibility[j] = '1';
             for (k = 0; k < gd.N; k++)
             {
                 if (possibility[k] >= '1')
@@ -2427,9 +2427,9 @@ namespace Peldador.PolyApplet63
             int n = 0;
             for (k = start; k < start + length; k++)
             {
-                possibility[k] = (char)'0';
+                possibility[k] = '0';
             }
-            possibility[i1] = possibility[i2] = possibility[i3] = (char)'1';
+            possibility[i1] = possibility[i2] = possibility[i3] = '1';
             for (k = 0; k < gd.N; k++)
             {
                 if (possibility[k] >= '1')
@@ -2449,9 +2449,9 @@ namespace Peldador.PolyApplet63
             int n = 0;
             for (k = start; k < start + length; k++)
             {
-                possibility[k] = (char)'0';
+                possibility[k] = '0';
             }
-            possibility[i1] = possibility[i2] = possibility[i3] = possibility[i4] = (char)'1';
+            possibility[i1] = possibility[i2] = possibility[i3] = possibility[i4] = '1';
             for (k = 0; k < gd.N; k++)
             {
                 if (possibility[k] >= '1')

@@ -640,7 +640,7 @@ namespace Peldador.PolyApplet63
                 check = 1;
                 j = gd.bm_order.CurrentItem();
                 gd.bm_order.Advance();
-                for (i = 0; i < j; i++) { tempPtr[i] = postPtr[i] = (char)('0'); }
+                for (i = 0; i < j; i++) { tempPtr[i] = postPtr[i] = '0'; }
                 i = 0;
                 k = 0;
                 if (ones < j) { check = 0; gd.bm_index.AdvanceN(j * 2); }
@@ -687,7 +687,7 @@ namespace Peldador.PolyApplet63
             int segXs = 0, segYs = 0, segXl = 0, segYl = 0, segAngle = 0;
             char[] tempPtr = new char[65000];
             char[] postPtr = new char[65000];
-            int maxNoise = (int)((ones * gd.blurring) / 100);
+            int maxNoise = (ones * gd.blurring) / 100;
             int noise = 0;
             int tranSegmentStart = 65000;
             gd.bm_order.Reset();
@@ -709,7 +709,7 @@ namespace Peldador.PolyApplet63
                 gd.bm_aux.Advance();
                 segAngle = gd.bm_aux.CurrentItem();
                 gd.bm_aux.Advance();
-                for (i = 0; i < j; i++) { tempPtr[i] = postPtr[i] = (char)('0'); }
+                for (i = 0; i < j; i++) { tempPtr[i] = postPtr[i] = '0'; }
                 i = 0;
                 k = 0;
                 if (ones < j) { check = 0; gd.bm_index.AdvanceN(j * 2); }
@@ -874,7 +874,7 @@ namespace Peldador.PolyApplet63
             int check = 1;
             char[] tempPtr = new char[65000];
             char[] postPtr = new char[65000];
-            int maxNoise = (int)((ones * gd.blurring) / 100);
+            int maxNoise = (ones * gd.blurring) / 100;
             int noise = 0;
             gd.bm_order.Reset();
             gd.bm_index.Reset();
@@ -884,7 +884,7 @@ namespace Peldador.PolyApplet63
                 check = 1;
                 j = gd.bm_order.CurrentItem();
                 gd.bm_order.Advance();
-                for (i = 0; i < j; i++) { tempPtr[i] = postPtr[i] = (char)('0'); }
+                for (i = 0; i < j; i++) { tempPtr[i] = postPtr[i] = '0'; }
                 i = 0;
                 k = 0;
                 if (ones < j) { check = 0; gd.bm_index.AdvanceN(j * 2); }
@@ -1099,7 +1099,7 @@ namespace Peldador.PolyApplet63
 
                 for (k = 0; k < j; k++)
                 {
-                    tempPtr[k] = postPtr[k] = (char)('0');
+                    tempPtr[k] = postPtr[k] = '0';
                 }
                 k = 0;
                 t = 0;
@@ -1580,7 +1580,7 @@ namespace Peldador.PolyApplet63
                 gd.bm_order.Advance();
                 for (k = 0; k < j; k++)
                 {
-                    tempPtr[k] = postPtr[k] = (char)'0';
+                    tempPtr[k] = postPtr[k] = '0';
                 }
                 k = 0;
                 if (ones < j) { check = 0; gd.bm_index.AdvanceN(j * 2); }
@@ -1907,7 +1907,7 @@ namespace Peldador.PolyApplet63
                 gd.bm_order.Advance();
                 for (k = 0; k < j; k++)
                 {
-                    tempPtr[k] = postPtr[k] = (char)('0');
+                    tempPtr[k] = postPtr[k] = '0';
                 }
                 k = 0;
                 if (ones < j) { check = 0; gd.bm_index.AdvanceN(j * 2); }

@@ -61,9 +61,9 @@ namespace Peldador.PolyApplet63
 					{
 					char ch;
 					ch = (char)gd.Instream.ReadByte();
-					while (!char.IsDigit((char)ch) && ch != '\uffff')
+					while (!char.IsDigit(ch) && ch != '\uffff')
 						ch = (char)gd.Instream.ReadByte();
-					while ((char.IsDigit((char)ch)))
+					while ((char.IsDigit(ch)))
 						{
 						nt = nt + ch;
 						ch = (char)gd.Instream.ReadByte();

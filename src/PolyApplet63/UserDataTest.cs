@@ -544,9 +544,9 @@ namespace Peldador.PolyApplet63
 					}
 
 				outstream.WriteByte((byte)'*');
-				outstream.WriteByte((byte)10);
+				outstream.WriteByte(10);
 				outstream.WriteByte((byte)'*');
-				outstream.WriteByte((byte)10);
+				outstream.WriteByte(10);
 				nt = "" + p.x2;
 				for (int i = 0; i < nt.Length; i++)
 					outstream.WriteByte((byte)nt.ToCharArray()[i]);
@@ -554,9 +554,9 @@ namespace Peldador.PolyApplet63
 				nt = "" + p.x3;
 				for (int i = 0; i < nt.Length; i++)
 					outstream.WriteByte((byte)nt.ToCharArray()[i]);
-				outstream.WriteByte((byte)10);
-				outstream.WriteByte((byte)13);
-				outstream.WriteByte((byte)10);
+				outstream.WriteByte(10);
+				outstream.WriteByte(13);
+				outstream.WriteByte(10);
 
 				variables = 0;
 
@@ -568,7 +568,7 @@ namespace Peldador.PolyApplet63
 						if (position >= p.x1 && position < p.x1 + p.x2)
 							outstream.WriteByte((byte)ch);
 						if (position == p.x1 + p.x2 - 1)
-							outstream.WriteByte((byte)(10));
+							outstream.WriteByte(10);
 						variables++;
 						}
 					ch = instream1.ReadByte();

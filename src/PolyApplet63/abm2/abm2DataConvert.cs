@@ -196,16 +196,16 @@ namespace Peldador.PolyApplet63.abm2
 		internal int getAdjustedDouble(double bm_x, int temp2, int predictLevel)
 		{
 			double num2 = bm_x - bm_arraymin[temp2];
-			double num3 = (bm_arraymax[temp2] - bm_arraymin[temp2]) / (double)predictLevel;
-			num3 = (bm_arraymax[temp2] - bm_arraymin[temp2] + num3) / (double)predictLevel;
+			double num3 = (bm_arraymax[temp2] - bm_arraymin[temp2]) / predictLevel;
+			num3 = (bm_arraymax[temp2] - bm_arraymin[temp2] + num3) / predictLevel;
 			return (!(num3 > 0.0)) ? ((int)bm_x) : ((int)(num2 / num3));
 		}
 
 		internal int getAdjustedDoublePoly(double bm_x, int temp2, int predictLevelPoly)
 		{
 			double num2 = bm_x - bm_arraymin[temp2];
-			double num3 = (bm_arraymax[temp2] - bm_arraymin[temp2]) / (double)predictLevelPoly;
-			num3 = (bm_arraymax[temp2] - bm_arraymin[temp2] + num3) / (double)predictLevelPoly;
+			double num3 = (bm_arraymax[temp2] - bm_arraymin[temp2]) / predictLevelPoly;
+			num3 = (bm_arraymax[temp2] - bm_arraymin[temp2] + num3) / predictLevelPoly;
 			return (!(num3 > 0.0)) ? ((int)bm_x) : ((int)(num2 / num3));
 		}
 

@@ -55,9 +55,9 @@ namespace Peldador.PolyApplet63.abm2
 						bm_ones++;
 					}
 				}
-				num = (a.bm_arraymax[i] - a.bm_arraymin[i]) / (double)predictLevel;
-				num = (a.bm_arraymax[i] - a.bm_arraymin[i] + num) / (double)predictLevel;
-				num2 = ((!(num > 0.0)) ? a.bm_arraymin[i] : (((double)bm_ones - 1.0) * num + a.bm_arraymin[i]));
+				num = (a.bm_arraymax[i] - a.bm_arraymin[i]) / predictLevel;
+				num = (a.bm_arraymax[i] - a.bm_arraymin[i] + num) / predictLevel;
+				num2 = ((!(num > 0.0)) ? a.bm_arraymin[i] : ((bm_ones - 1.0) * num + a.bm_arraymin[i]));
 				if (ri == 1)
 				{
 					a.abm2OutputText.Append(num2 + num * 0.5 + "  ");
@@ -110,9 +110,9 @@ namespace Peldador.PolyApplet63.abm2
 						bm_ones++;
 					}
 				}
-				num = (a.bm_arraymax[i] - a.bm_arraymin[i]) / (double)predictLevel;
-				num = (a.bm_arraymax[i] - a.bm_arraymin[i] + num) / (double)predictLevel;
-				num2 = ((!(num > 0.0)) ? a.bm_arraymin[i] : (((double)bm_ones - 1.0) * num + a.bm_arraymin[i]));
+				num = (a.bm_arraymax[i] - a.bm_arraymin[i]) / predictLevel;
+				num = (a.bm_arraymax[i] - a.bm_arraymin[i] + num) / predictLevel;
+				num2 = ((!(num > 0.0)) ? a.bm_arraymin[i] : ((bm_ones - 1.0) * num + a.bm_arraymin[i]));
 				if (ri == 1)
 				{
 					if (num2 + num * 0.5 >= 1.0 && i - Muser < sKey.Length)
@@ -204,9 +204,9 @@ namespace Peldador.PolyApplet63.abm2
 		internal void DMgetNumber(int temp2, int ri)
 		{
 			double num = a.bm_arraymax[temp2] - a.bm_arraymin[temp2];
-			double num2 = num / (double)predictLevel;
-			num2 = (num + num2) / (double)predictLevel;
-			double num3 = (!(num2 > 0.0)) ? a.bm_arraymin[temp2] : (((double)bm_ones - 1.0) * num2 + a.bm_arraymin[temp2]);
+			double num2 = num / predictLevel;
+			num2 = (num + num2) / predictLevel;
+			double num3 = (!(num2 > 0.0)) ? a.bm_arraymin[temp2] : ((bm_ones - 1.0) * num2 + a.bm_arraymin[temp2]);
 			if (ri == 1)
 			{
 				a.abm2OutputText.Append(num3 + num2 * 0.5 + "  ");
@@ -230,9 +230,9 @@ namespace Peldador.PolyApplet63.abm2
 		internal void DMgetNumber_keyword(int temp2, int ri, string[] sKey)
 		{
 			double num = a.bm_arraymax[temp2] - a.bm_arraymin[temp2];
-			double num2 = num / (double)predictLevel;
-			num2 = (num + num2) / (double)predictLevel;
-			double num3 = (!(num2 > 0.0)) ? a.bm_arraymin[temp2] : (((double)bm_ones - 1.0) * num2 + a.bm_arraymin[temp2]);
+			double num2 = num / predictLevel;
+			num2 = (num + num2) / predictLevel;
+			double num3 = (!(num2 > 0.0)) ? a.bm_arraymin[temp2] : ((bm_ones - 1.0) * num2 + a.bm_arraymin[temp2]);
 			if (ri == 1)
 			{
 				if (num3 + num2 * 0.5 >= 1.0)
@@ -483,10 +483,10 @@ namespace Peldador.PolyApplet63.abm2
 				a.abm2OutputText.Append("Weighted Average" + '\r' + "\n");
 				for (int i = Muser; i < Nuser; i++)
 				{
-					a.abm2OutputText.Append(bm_Navg[i] / (double)bm_Davg + "  ");
+					a.abm2OutputText.Append(bm_Navg[i] / bm_Davg + "  ");
 					if (pos >= 0)
 					{
-						bm_arrayNAvg[predictN - 1 + pos, i] = bm_Navg[i] / (double)bm_Davg;
+						bm_arrayNAvg[predictN - 1 + pos, i] = bm_Navg[i] / bm_Davg;
 					}
 				}
 				if (pos >= 0)
@@ -506,10 +506,10 @@ namespace Peldador.PolyApplet63.abm2
 				a.abm2OutputText.Append("Weighted Average" + '\r' + "\n");
 				for (int i = Muser; i < Nuser; i++)
 				{
-					a.abm2OutputText.Append((int)(0.5 + bm_Navg[i] / (double)bm_Davg) + "  ");
+					a.abm2OutputText.Append((int)(0.5 + bm_Navg[i] / bm_Davg) + "  ");
 					if (pos >= 0)
 					{
-						bm_arrayNAvg[predictN - 1 + pos, i] = (int)(0.5 + bm_Navg[i] / (double)bm_Davg);
+						bm_arrayNAvg[predictN - 1 + pos, i] = (int)(0.5 + bm_Navg[i] / bm_Davg);
 					}
 				}
 				if (pos >= 0)
@@ -527,8 +527,8 @@ namespace Peldador.PolyApplet63.abm2
 			a.abm2OutputText.Append("Error of each number" + '\r' + "\n");
 			for (int i = Muser; i < Nuser; i++)
 			{
-				double num3 = (a.bm_arraymax[i] - a.bm_arraymin[i]) / (double)predictLevel;
-				num3 = (a.bm_arraymax[i] - a.bm_arraymin[i] + num3) / (double)predictLevel;
+				double num3 = (a.bm_arraymax[i] - a.bm_arraymin[i]) / predictLevel;
+				num3 = (a.bm_arraymax[i] - a.bm_arraymin[i] + num3) / predictLevel;
 				a.abm2OutputText.Append(num3 / 2.0 + "  ");
 			}
 			a.abm2OutputText.Append('\r' + "\n");

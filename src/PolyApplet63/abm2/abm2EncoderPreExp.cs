@@ -200,7 +200,7 @@ namespace Peldador.PolyApplet63.abm2
                 }
                 else
                 {
-                    deltaOld[temp2] = (double)1.0;// last valid data
+                    deltaOld[temp2] = 1.0;// last valid data
                 }
             }
 
@@ -243,7 +243,7 @@ namespace Peldador.PolyApplet63.abm2
                         // Invalid data
 						deltaArray[num1] = bm_x;
 						bm_arrayLast[num1++ % M_Train] = bm_x;
-                        deltaOld[temp2] = (double)1.0;
+                        deltaOld[temp2] = 1.0;
                     }
 
                     if (Nrow <= rolling)
@@ -482,7 +482,7 @@ namespace Peldador.PolyApplet63.abm2
                 }
                 else
                 {
-                    deltaOld[column] = (double)1.0;// last valid data
+                    deltaOld[column] = 1.0;// last valid data
                 }
             }
 
@@ -514,7 +514,7 @@ namespace Peldador.PolyApplet63.abm2
                     else
                     {
                         delta = (double)1.0;
-                        deltaOld[temp2] = (double)1.0;
+                        deltaOld[temp2] = 1.0;
                     }
                         int N = temp2;
                         if (decisionMakerAbmTrain.notEqual(bm_x, a.Emptyfield))
@@ -617,7 +617,7 @@ namespace Peldador.PolyApplet63.abm2
                 }
                 else
                 {
-                    deltaOld[temp2] = (double)1.0;// last valid data
+                    deltaOld[temp2] = 1.0;// last valid data
                 }
             }
 
@@ -660,7 +660,7 @@ namespace Peldador.PolyApplet63.abm2
                         // Invalid data
                         deltaArray[num1] = bm_x;
                         bm_arrayLast[num1++ % M_Train] = bm_x;
-                        deltaOld[temp2] = (double)1.0;
+                        deltaOld[temp2] = 1.0;
                     }
 
                     if (Nrow <= rolling)

@@ -237,14 +237,14 @@ namespace Peldador.TransApplet80.ImageLibrary80
 		{
 			if (imgLibLoad.y == null)
 				return 0;
-			return (int) imgLibLoad.y.getN();
+			return imgLibLoad.y.getN();
 		}
 
 		public int getNumberOfSiguturesUsed()
 		{
 			if (imgLibLoad.y == null)
 				return 0;
-			return (int) imgLibLoad.y.getNUsed();
+			return imgLibLoad.y.getNUsed();
 		}
 		#region Print
 		public bool printLibrary()

@@ -112,7 +112,7 @@ namespace Peldador.TransApplet80.Input80
 		#region private void step5(String sTmp)
 		private void step5(String sTmp)
 		{
-			input.abmil.setFileInputName((String) sTmp);
+			input.abmil.setFileInputName(sTmp);
 			input.abmil.setFileInputNameStatus(true);
 			input.f.setText("Set input file.\n");
 		}

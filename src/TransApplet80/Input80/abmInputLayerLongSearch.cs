@@ -100,7 +100,7 @@ namespace Peldador.TransApplet80.Input80
 		#region private void step5(String sTmp)
 		private void step5(String sTmp)
 		{
-			input.abmil.setLongSearchDirName((String) sTmp);
+			input.abmil.setLongSearchDirName(sTmp);
 			input.abmil.setLongSearchDirNameStatus(true);
 			input.f.setText("Set long search directory.\n");
 		}
@@ -122,7 +122,7 @@ namespace Peldador.TransApplet80.Input80
 			for(int i=0;i<lines.Length;i++)
 			{
 				list.SelectedIndex=i;
-				lines[i]=(String) list.SelectedItem.ToString();
+				lines[i]= list.SelectedItem.ToString();
 			}
 
 			return lines;

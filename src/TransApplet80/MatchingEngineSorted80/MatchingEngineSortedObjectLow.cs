@@ -136,7 +136,7 @@ namespace Peldador.TransApplet80.MatchingEngineSorted80 {
 			while(!a2_y.EndOfList())
 			{
 				
-				y = (ImageSignature80.ImageSignature80)a2_y.CurrentItem();
+				y = a2_y.CurrentItem();
 				
 				if(	compareRecord(x,y))
 				{
@@ -222,12 +222,12 @@ namespace Peldador.TransApplet80.MatchingEngineSorted80 {
 
 		if(canPrint)appendText("2. test both array.\n");
 		a1_list = a1_lib.getList();
-		i = (int)a1_list.getN();
+		i = a1_list.getN();
 		
 		if(canPrint)appendText("Array1: " + i + "\n");
 		
 		a2_list = a2_lib.getList();
-		j = (int)a2_list.getN();
+		j = a2_list.getN();
 		
 		if(canPrint)appendText("Array1: " + j + "\n");
 
@@ -302,7 +302,7 @@ namespace Peldador.TransApplet80.MatchingEngineSorted80 {
 			int iKount=0;
 			while(!a2_list.EndOfList()) 
 				{
-				y = (ImageSignature80.ImageSignature80)a2_list.CurrentItem();
+				y = a2_list.CurrentItem();
 				
 				if(	compareRecord(x,y))	{
 				

@@ -407,7 +407,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
             int i1 = N;
 
             bm_order.Reset();            // set everypointer to bm_order
-            while (bm_order.CurrentItem() != (int)EOL)
+            while (bm_order.CurrentItem() != EOL)
             {
                 k1 = bm_order.CurrentItem();
                 if (i1 > k1)
@@ -449,7 +449,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
             int i1 = 0;
 
             bm_order.Reset();            // set everypointer to bm_order
-            while (bm_order.CurrentItem() != (int)EOL)
+            while (bm_order.CurrentItem() != EOL)
             {
                 k1 = bm_order.CurrentItem();
                 if (i1 < k1)

@@ -398,7 +398,7 @@ namespace Peldador.TransApplet80.SmallSegment80 {
 
                     bArray[i].Save(name, System.Drawing.Imaging.ImageFormat.Jpeg);
 
-                    p.Image = (Bitmap)bArray[i];
+                    p.Image = bArray[i];
 
                     using (Bitmap b = new Bitmap(name)) sig2 = sigFilter.getSignature(b, "" + (bArray.Length), "" + i, "" + i, 0, 0, 0, 0);
                 }
