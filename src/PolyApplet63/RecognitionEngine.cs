@@ -522,7 +522,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParameters.EOL)
             {
                 Comparison = 1;
                 j = gd.bm_order.CurrentItem();
@@ -708,7 +708,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParameters.EOL)
             {
                 Comparison = 1;
                 j = gd.bm_order.CurrentItem();
@@ -784,7 +784,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParameters.EOL)
             {
                 Comparison = 1;
                 j = gd.bm_order.CurrentItem();
@@ -1003,7 +1003,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParameters.EOL)
             {
                 Comparison = 1;
                 j = gd.bm_order.CurrentItem();
@@ -1248,7 +1248,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParameters.EOL)
             {
                 Comparison = 1;
                 j = gd.bm_order.CurrentItem();
@@ -1629,7 +1629,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParameters.EOL)
             {
                 Comparison = 1;
                 j = gd.bm_order.CurrentItem();
@@ -1684,7 +1684,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParameters.EOL)
             {
                 Comparison = 1;
                 j = gd.bm_order.CurrentItem();
@@ -1831,7 +1831,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParameters.EOL)
             {
                 Comparison = 1;
                 j = gd.bm_order.CurrentItem();
@@ -1991,7 +1991,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParameters.EOL)
             {
                 Comparison = 1;
                 j = gd.bm_order.CurrentItem();
@@ -2143,7 +2143,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParameters.EOL)
             {
                 Comparison = 1;
                 j = gd.bm_order.CurrentItem();
@@ -2242,7 +2242,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParameters.EOL)
             {
                 Comparison = 1;
                 j = gd.bm_order.CurrentItem();

@@ -485,7 +485,7 @@ namespace Peldador.PolyApplet63
             sum = 0;
             int k, t;
 
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParametersSeg.EOL)
             {
                 check = 1;
                 j = gd.bm_order.CurrentItem();
@@ -635,7 +635,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParametersSeg.EOL)
             {
                 check = 1;
                 j = gd.bm_order.CurrentItem();
@@ -694,7 +694,7 @@ namespace Peldador.PolyApplet63
             gd.bm_index.Reset();
             gd.bm_aux.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParametersSeg.EOL)
             {
                 check = 1;
                 j = gd.bm_order.CurrentItem();
@@ -879,7 +879,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParametersSeg.EOL)
             {
                 check = 1;
                 j = gd.bm_order.CurrentItem();
@@ -1091,7 +1091,7 @@ namespace Peldador.PolyApplet63
             long tmp;
             int tmp2;
 
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParametersSeg.EOL)
             {
                 check = 1;
                 j = gd.bm_order.CurrentItem();
@@ -1418,7 +1418,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParametersSeg.EOL)
             {
                 check = 1;
                 j = gd.bm_order.CurrentItem();
@@ -1458,7 +1458,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParametersSeg.EOL)
             {
                 check = 1;
                 j = gd.bm_order.CurrentItem();
@@ -1573,7 +1573,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParametersSeg.EOL)
             {
                 check = 1;
                 j = gd.bm_order.CurrentItem();
@@ -1701,7 +1701,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParametersSeg.EOL)
             {
                 check = 1;
                 j = gd.bm_order.CurrentItem();
@@ -1824,7 +1824,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParametersSeg.EOL)
             {
                 check = 1;
                 j = gd.bm_order.CurrentItem();
@@ -1900,7 +1900,7 @@ namespace Peldador.PolyApplet63
             gd.bm_order.Reset();
             gd.bm_index.Reset();
             sum = 0;
-            while (gd.bm_order.CurrentItem() != 65000)
+            while (gd.bm_order.CurrentItem() != NeuralNetParametersSeg.EOL)
             {
                 check = 1;
                 j = gd.bm_order.CurrentItem();

@@ -112,7 +112,7 @@ internal class TrainFileReader
     catch (IOException e)
     { error("I/O Exception: Close Training File");
     }
-    gd.bm_order.InsertAfter(65000);
+    gd.bm_order.InsertAfter(NeuralNetParameters.EOL);
   }
 
   public void CloseRetrainFile()
@@ -122,7 +122,7 @@ internal class TrainFileReader
     catch (IOException e)
     { error("I/O Exception: Close Retraining File");
     }
-    gd.bm_order.InsertAfter(65000);
+    gd.bm_order.InsertAfter(NeuralNetParameters.EOL);
   }
 
   public void Clear()

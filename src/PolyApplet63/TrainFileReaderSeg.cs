@@ -161,7 +161,7 @@ namespace Peldador.PolyApplet63
 				}
 			catch (System.IO.IOException)
 				{ error("I/O Exception: Close Training File"); }
-			gd.bm_order.InsertAfter(65000);
+			gd.bm_order.InsertAfter(NeuralNetParametersSeg.EOL);
 
 		}
 
@@ -174,7 +174,7 @@ namespace Peldador.PolyApplet63
 
 			catch (System.IO.IOException)
 				{ error("I/O Exception: Close Retraining File"); }
-			gd.bm_order.InsertAfter(65000);
+			gd.bm_order.InsertAfter(NeuralNetParametersSeg.EOL);
 		}
 
 		public void Clear()

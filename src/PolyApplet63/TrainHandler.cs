@@ -103,7 +103,7 @@ namespace Peldador.PolyApplet63
 			this.gd.bm_order.Reset();
 			this.gd.bm_index.Reset();
 			int count;
-			while ((count = this.gd.bm_order.CurrentItem()) != 65000)
+			while ((count = this.gd.bm_order.CurrentItem()) != NeuralNetParameters.EOL)
 			{
 				this.gd.bm_order.Advance();
 				this.gd.bm_index.AdvanceN(count * 2);
@@ -146,7 +146,7 @@ namespace Peldador.PolyApplet63
 			this.trn.Clear();
 			this.trn.InstallVector(sum, position);
 			this.SymmetryTrain(iSym, sum, position);
-			this.gd.bm_order.InsertAfter(65000);
+			this.gd.bm_order.InsertAfter(NeuralNetParameters.EOL);
 			return true;
 		}
 		public bool hretrain33(int iSym, int sum, char[] position)
@@ -154,7 +154,7 @@ namespace Peldador.PolyApplet63
 			this.gd.bm_order.Reset();
 			this.gd.bm_index.Reset();
 			int cur;
-			while ((cur = this.gd.bm_order.CurrentItem()) != 65000)
+			while ((cur = this.gd.bm_order.CurrentItem()) != NeuralNetParameters.EOL)
 			{
 				this.gd.bm_order.Advance();
 				this.gd.bm_index.AdvanceN(cur * 2);
@@ -163,7 +163,7 @@ namespace Peldador.PolyApplet63
 			this.gd.bm_index.backN(1);
 			this.trn.InstallVector(sum, position);
 			this.SymmetryTrain(iSym, sum, position);
-			this.gd.bm_order.InsertAfter(65000);
+			this.gd.bm_order.InsertAfter(NeuralNetParameters.EOL);
 			return true;
 		}
 		private void error(string errorMsg)

@@ -149,7 +149,7 @@ namespace Peldador.PolyApplet63
 
             // set bm_order list's index to the end of train array
             i = 0;
-            while ((i = gd.bm_order.CurrentItem()) != 65000)
+            while ((i = gd.bm_order.CurrentItem()) != NeuralNetParametersSeg.EOL)
             {
                 gd.bm_order.Advance();
                 gd.bm_index.AdvanceN(i * 2);
@@ -221,7 +221,7 @@ namespace Peldador.PolyApplet63
             trn.InstallVector(sum, position);
             SymmetryTrain(iSym, sum, position);
 
-            gd.bm_order.InsertAfter(65000);
+            gd.bm_order.InsertAfter(NeuralNetParametersSeg.EOL);
 
             return true;
         }
@@ -236,7 +236,7 @@ namespace Peldador.PolyApplet63
 
             // set bm_order list's index to the end of train array
             int i;
-            while ((i = gd.bm_order.CurrentItem()) != 65000)
+            while ((i = gd.bm_order.CurrentItem()) != NeuralNetParametersSeg.EOL)
             {
                 gd.bm_order.Advance();
                 gd.bm_index.AdvanceN(i * 2);
@@ -249,7 +249,7 @@ namespace Peldador.PolyApplet63
 
             trn.InstallVector(sum, position);
             SymmetryTrain(iSym, sum, position);
-            gd.bm_order.InsertAfter(65000);
+            gd.bm_order.InsertAfter(NeuralNetParametersSeg.EOL);
 
             return true;
         }
