@@ -14,7 +14,7 @@ namespace Peldador.PolyApplet63.Predictor63
         public PolyApplet63 x;
         public abm2Main y;
         action act;
-        action1 act1;
+        actionTrainPredict act1;
         string currentDir = Directory.GetCurrentDirectory() + "\\";
 
         #endregion
@@ -33,7 +33,7 @@ namespace Peldador.PolyApplet63.Predictor63
             y = new abm2Main(display1);
 
             act = new action(this);
-            act1 = new action1(this);
+            act1 = new actionTrainPredict(this);
 
             init();
             y.netFileNamesSet = () => init();

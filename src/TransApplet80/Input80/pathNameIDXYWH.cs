@@ -5,7 +5,7 @@ namespace Peldador.TransApplet80.Input80 {
 	/// <summary>
 	/// pathNameIDXYWH.
 	/// </summary>
-	internal class pathNameIDXYWH1 {
+	internal class pathNameIDXYWH {
 
 		private bool fileExist = false;	
 		private string path = "";
@@ -20,7 +20,7 @@ namespace Peldador.TransApplet80.Input80 {
 		private string noFile    = "NoFile";
 		private string messsge = "";
 	
-		public pathNameIDXYWH1() {
+		public pathNameIDXYWH() {
 		}
 
 		private void init() {

@@ -4,7 +4,7 @@ using System;
 
 namespace Peldador.PolyApplet63.Predictor63
 {
-    class action1
+    class actionTrainPredict
     {
         #region fields
 
@@ -14,7 +14,7 @@ namespace Peldador.PolyApplet63.Predictor63
 
         #region ctor
 
-        public action1(Predictor63 a1)
+        public actionTrainPredict(Predictor63 a1)
         {
             m = a1;
         }
