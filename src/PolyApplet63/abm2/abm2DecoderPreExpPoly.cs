@@ -361,9 +361,9 @@ namespace Peldador.PolyApplet63.abm2
                 for (int i = 0; i < Nuser; i++)
                 {
                     a.abm2OutputText.Append(
-                         (bm_Navg[i] / bm_Davg) + "  ");
+                         (bm_Navg[i] / (float)bm_Davg) + "  ");
                     double plast;
-                    double pnow = bm_Navg[i] / bm_Davg;
+                    double pnow = bm_Navg[i] / (float)bm_Davg;
                     plast = a.bm_arraymin[i + Nuser];
                     a.bm_arraymin[i + Nuser] = pnow;
                     double p = (pnow - plast) / plast;
