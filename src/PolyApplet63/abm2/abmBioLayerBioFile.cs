@@ -58,7 +58,7 @@ namespace Peldador.PolyApplet63.abm2
 
             return true;
         }
-		public bool setup(StreamReader input,
+		public bool setup(ref StreamReader input,
 							string sFileName)
 		{
 			try
