@@ -5,10 +5,12 @@ namespace Peldador.PolyApplet63
 internal class SymmetryGeometry
 {
   private NeuralNetParameters gd;
+  private TrainFileReader trn;
 
   public SymmetryGeometry(NeuralNetParameters gd)
   {
     this.gd = gd;
+    this.trn = new TrainFileReader(gd);
   }
 
   // pixel index to 1D, 2D arrays
@@ -188,7 +190,7 @@ internal class SymmetryGeometry
         for (y = gd.bm_SymStart; y <= (gd.bm_SymEnd-xdis+1); y++)
 	  temp2[y+yvec] = temp[y];
 
-        for (y = 0; y < gd.N; y++);
+        installCopy(temp2);
       }
     return 0;
   }
@@ -232,6 +234,7 @@ internal class SymmetryGeometry
 	      temp2[xytop(newp, newx)] = temp[xytop(y, newx)];
 	    }
 	  }
+        installCopy(temp2);
       }
     return 0;
   }
@@ -274,6 +277,7 @@ internal class SymmetryGeometry
 	      temp2[xytop(x, newp)] = temp[xytop(x, newy)];
 	    }
 	  }
+        installCopy(temp2);
       }
     return 0;
   } // end of ytranslation2D()
@@ -319,11 +323,19 @@ internal class SymmetryGeometry
 	    xxx = newx + x; yyy = newy + y;
 	    temp2[xytop(xxx, yyy)] = temp[xytop(newx, newy)];
 	  }
+	installCopy(temp2);
 	setText("\n");
       }
     setText("\n");
     return 0;
   } // end of xytranslation2D()
+
+  // installs a translated copy with its count of active neurons
+  protected void installCopy(char[] c)
+  { int sum = 0;
+    for (int i = 0; i < gd.N; i++) if (c[i] >= '1') sum++;
+    trn.InstallVector(sum, c);
+  }
 
   public string getAppletInfo()
   {

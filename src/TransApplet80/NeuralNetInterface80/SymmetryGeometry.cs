@@ -1,5 +1,6 @@
 using System;
 using Peldador.TransApplet80.NeuralNetInterface80;
+using Peldador.PolyApplet63;
 
 namespace Peldador.TransApplet80.NeuralNetInterface80
 {
@@ -14,12 +15,18 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
         NeuralNetParameters gd;
 
         /// <summary>
+        /// Installs the translated copies.
+        /// </summary>
+        TrainFileReader trn;
+
+        /// <summary>
         /// Constructor for the Peldador NN instance.
         /// </summary>
         /// <param name="gd">The NN instance.</param>
         public SymmetryGeometry(NeuralNetParameters gd)
         {
             this.gd = gd;
+            this.trn = new TrainFileReader(gd);
         }
 
         /// <summary>
@@ -331,6 +338,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
                 {
                     temp[i + j] = etemp[i];
                 }
+                installCopy(temp);
             }
 
             return 0;
@@ -394,6 +402,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
                         temp[xytop(x, y)] = etemp[xytop(i, y)];
                     }
                 }
+                installCopy(temp);
 
             }
 
@@ -456,6 +465,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
                     }
 
                 }
+                installCopy(temp);
 
             }
 
@@ -528,6 +538,7 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
                         }
                     }
 
+                    installCopy(temp);
                     setText("\n");
                 }
 
@@ -535,6 +546,20 @@ namespace Peldador.TransApplet80.NeuralNetInterface80
             setText("\n");
 
             return 0;
+        }
+
+        /// <summary>
+        /// Install a translated copy with its count of active neurons.
+        /// </summary>
+        /// <param name="c">The pixel array of the copy.</param>
+        protected void installCopy(char[] c)
+        {
+            int sum = 0;
+            for (int i = 0; i < gd.N; ++i)
+            {
+                if (c[i] >= '1') ++sum;
+            }
+            trn.InstallVector(sum, c);
         }
 
         /// <summary>
